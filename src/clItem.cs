@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for pickups; subclasses override mItemCollected.
+/// </summary>
+public class clItem : clMonoBase
+{
+    public virtual void mItemCollected()
+    {
+    }
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for props with a simple jump/fall arc and a particle folder of their own.
+/// </summary>
+public class clProp : clMonoBase
+{
+    protected struct stJump
+    {
+        public float pForce,
+                     pTime,
+                     pPosY,
+                     pRotZ;
+    }
+
+    protected float pTime;
+
+    protected stJump pJump;
+
+    protected Vector2 pScreenLimit;
+
+    //Member Functions
+    protected void mFireParticle(string aParticle, Vector3 aPosition, Quaternion aRotation, bool aLocal)
+    {
+        bool WORLD = false, LOCAL = true;
+
+        if (aParticle.Length > 0)
+        {
+            string PARTICLE = "Particles/PAR_" + aParticle;
+
+            GameObject TEMP = Instantiate(Resources.Load(PARTICLE)) as GameObject;
+
+            if (TEMP != null)
+            {
+                TEMP.name = aParticle;
+
+                if (aLocal == WORLD)
+                {
+                    TEMP.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+                    TEMP.transform.position = aPosition;
+                    TEMP.transform.rotation = aRotation;
+                }
+                else if (aLocal == LOCAL)
+                {
+                    if (pParticles != null)
+                    {
+                        TEMP.transform.parent = pParticles;
+                        TEMP.transform.localPosition = aPosition;
+                        TEMP.transform.localRotation = aRotation;
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Reparents matching child particles to the playfield so a trail keeps playing after the prop
+    /// is deactivated; the match is by exact name, as set by mFireParticle.
+    /// </summary>
+    protected void mChangeParticleParent(string aParticle)
+    {
+        foreach (Transform CHILD in pParticles)
+        {
+            if (string.CompareOrdinal(CHILD.name, aParticle) == 0)
+            {
+                CHILD.gameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class clReward : clMonoBase
+{
+    //Member Functions
+    public virtual void mCollected()
+    {
+
+    }
+}

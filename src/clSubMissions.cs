@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Missions submenu with no behaviour beyond the base class.
+/// </summary>
+public class clSubMissions : clSubMenu
+{
+}
