@@ -30,6 +30,9 @@ public class clAssetManager : MonoBehaviour
     private const int cASSETLIST_PROJECTILES    = 8;
 
 
+    // the type codes mGetListByType accepts, not the cASSETLIST_ indices
+    public enum enType { Friendly = 1, Items = 2, Ammo = 3, PowerUp = 4, Hazard = 5, Enemy = 6, Reward = 7, Prop = 8, Projectile = 100 }
+
     public struct stAsset
     {
         public  GameObject      pGameObject;

@@ -129,7 +129,7 @@ public class clEnemy : clMonoBase
                 obj.name = aParticle;
                 if (!aLocal)
                 {
-                    obj.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clPlayField.enIndex.PARTICLES);
+                    obj.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clPlayfield.enParent.Particles);
                     obj.transform.position = aPosition;
                     obj.transform.rotation = aRotation;
                 }
@@ -158,7 +158,7 @@ public class clEnemy : clMonoBase
         {
             if (string.CompareOrdinal(child.name, aParticle) == 0)
             {
-                child.gameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clPlayField.enIndex.PARTICLES);
+                child.gameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clPlayfield.enParent.Particles);
             }
         }
     }

@@ -21,6 +21,24 @@ public class clGameData
 	public const int			cLANGUAGE_IDX_FR			= 4; 	//French
 	public const int			cLANGUAGE_IDX_CN			= 5; 	//Chinese
 
+	//Asset type codes (clGameDefs.cGAME_ELEMENT_*) and pickup IDs
+	public const int			cASSET_TYPE_PLAYER			= 0;
+	public const int			cASSET_TYPE_FRIENDLY		= 1;
+	public const int			cASSET_TYPE_ITEM			= 2;
+	public const int			cASSET_TYPE_AMMO			= 3;
+	public const int			cASSET_TYPE_POWER_UP		= 4;
+	public const int			cASSET_TYPE_HAZARD			= 5;
+	public const int			cASSET_TYPE_ENEMY			= 6;
+	public const int			cASSET_TYPE_REWARD			= 7;
+	public const int			cASSET_TYPE_PROP			= 8;
+	public const int			cASSET_TYPE_PROJECTILE		= 100;
+	public const int			cASSET_TYPE_PARTICLE		= 101;
+	public const int			cITEM_RETINAL_SCANNER_BLACK	= 3;	//the bomb, clItemDefs.cITEM_D
+	public const int			cAMMO_RIFFLE				= 0;	//ammo IDs are weapon IDs
+	public const int			cAMMO_SHOTGUN				= 1;
+	public const int			cAMMO_ROCKET				= 2;
+	public const int			cREWARD_CD_DVD_USB_FLASH	= 0;	//the ammo box, clRewardDefs.cREWARD_A
+
 	public struct stLocalization
 	{
 		public string 			pCountry;

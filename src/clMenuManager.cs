@@ -32,6 +32,7 @@ public class clMenuManager : MonoBehaviour
 	public const int SUB_IDX_PAUSE 		= 4;
 	public const int SUB_IDX_SHOP 		= 5;
 	public const int SUB_IDX_MISSIONS 	= 6;
+	public enum enMenuIndex { Main = SUB_IDX_MAIN_MENU, Options, GameOver, Tutorial, Pause, Shop, Missions }
 	/// <summary>
 	/// Prefix for Resources.Load; the names in pSubMenus complete the path.
 	/// </summary>

@@ -18,6 +18,7 @@ public class clPlayfield : MonoBehaviour
         public Transform pProjectiles;
         public Transform pParticles; 
     }
+    public enum enParent { Players, Friendlies, Items, Ammos, PowerUps, Hazards, Enemies, Rewards, Props, Projectiles = 100, Particles = 101 }
     public clTransform pFolder;
     private Transform pTransform;
 
@@ -61,6 +62,7 @@ public class clPlayfield : MonoBehaviour
 
         return null;
     }
+    public Transform mGetParentFolder(enParent aParent) { return mGetParentFolder((int)aParent); }
     
 
 	void Awake ()

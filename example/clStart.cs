@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// The start: the host's part of a Unity player. It sets the screen, platform and save folder,
+/// creates the scene objects that no code of the project creates, and runs the frames.
+/// </summary>
+public static class clStart {
+
+	public const float cFRAME_TIME = 1f / 30f;
+	public static readonly string[] cSUB_MENUS = { "SubMain", "SubOptions", "SubGameOver", "SubTutorial", "SubPause", "SubShop", "SubMissions" };
+	public static readonly string[] cPOPUPS = { "PopupOk", "PopupYesNo", "PopupYesNoCancel", "PopupNoButtons", "PopupOkPitch",
+		"PopupSpinner", "PopupUnlockChar", "PopupEarnedStars", "PopupJustSpinner", "PopupSocialShare", "PopupNewsfeed",
+		"PopupHint", "PopupMissionReward", "PopupRevive", "PopupTutorial" };
+
+	private static GameObject mObject(string aName, Vector3 aPosition) {
+		GameObject lObject = new GameObject(aName);
+		lObject.SetActive(false);
+		lObject.transform.position = aPosition;
+		return lObject;
+	}
+
+	private static Camera mCamera(GameObject aObject) {
+		Camera lCamera = aObject.AddComponent<Camera>();
+		lCamera.orthographicSize = 5f;
+		return lCamera;
+	}
+
+	/// <summary>
+	/// Builds the scene of a new start of the player, as Unity loads the first scene.
+	/// </summary>
+	public static void mBuildScene(string aSaveFolder, RuntimePlatform aPlatform, DeviceType aDevice) {
+		Engine.Reset();
+		Screen.width = 1280;
+		Screen.height = 640;
+		Application.platform = aPlatform;
+		SystemInfo.deviceType = aDevice;
+		Directory.CreateDirectory(aSaveFolder);
+		Application.persistentDataPath = Application.dataPath = Path.GetFullPath(aSaveFolder);
+		clMonoBase.pWarmUpDone = false;
+
+		GameObject lMainCamera = mObject("Main Camera", new Vector3(0f, 0f, -10f));
+		lMainCamera.tag = "MainCamera";
+		mCamera(lMainCamera);
+		lMainCamera.AddComponent<clMainCamera>();
+
+		GameObject lMenuCamera = mObject("Menu Camera", new Vector3(0f, 0f, -10f));
+		mCamera(lMenuCamera);
+		lMenuCamera.AddComponent<clMenuCamera>();
+
+		GameObject lArmory = mObject("Armory", Vector3.zero);
+		lArmory.AddComponent<clArmory>();
+
+		GameObject lDeal = mObject("Deal", Vector3.zero);
+		clDeal lDeals = lDeal.AddComponent<clDeal>();
+		lDeals.deals = new clDeal.stDeal[3];
+		for (int i = 0; i < 3; i++) {
+			lDeals.deals[i].productID = i;
+			lDeals.deals[i].dealIco = new Sprite();
+		}
+
+		GameObject lMenu = mObject("MenuManager", Vector3.zero);
+		clMenuManager lMenuManager = lMenu.AddComponent<clMenuManager>();
+		clPopupManager lPopupManager = lMenu.AddComponent<clPopupManager>();
+		lMenuManager.pSubMenus = cSUB_MENUS;
+		lMenuManager.pPopupManager = lPopupManager;
+		lMenuManager.SubMenuShadowPrefab = Resources.Load("Menus/Shadow") as GameObject;
+		lPopupManager.pPopupDefinitions = cPOPUPS;
+		lPopupManager.pShadowPrefab = lMenuManager.SubMenuShadowPrefab.GetComponent<clFadeShadow>();
+
+		GameObject lStore = mObject("Store", Vector3.zero);
+		lStore.AddComponent<Sdkbox.IAP>();
+		lStore.AddComponent<clIAPManager>();
+
+		GameObject lLoader = mObject("Loader", Vector3.zero);
+		clLoader lLoad = lLoader.AddComponent<clLoader>();
+		lLoad.pSplashTitle = new GameObject("Splash").AddComponent<GUITexture>();
+		lLoad.pText = new GameObject("LoadText").AddComponent<GUIText>();
+
+		foreach (GameObject lObject in new[] { lMainCamera, lMenuCamera, lArmory, lDeal, lMenu, lStore, lLoader }) {
+			lObject.SetActive(true);
+		}
+	}
+
+	/// <summary>
+	/// Runs frames of 1/30 s without waiting: the tests' clock.
+	/// </summary>
+	public static void mRun(int aFrames) {
+		for (int i = 0; i < aFrames; i++) {
+			Engine.Frame(cFRAME_TIME);
+		}
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds, at most aMaxSeconds of game time; true if it held.
+	/// </summary>
+	public static bool mRunUntil(Func<bool> aCondition, float aMaxSeconds) {
+		for (int i = 0; i < aMaxSeconds / cFRAME_TIME; i++) {
+			if (aCondition()) return true;
+			Engine.Frame(cFRAME_TIME);
+		}
+		return aCondition();
+	}
+}
