@@ -10,6 +10,10 @@ using UnityEngine;
 public static class clStart {
 
 	public const float cFRAME_TIME = 1f / 30f;
+	/// <summary>
+	/// The news feed's server: on this machine, never the host that the game names.
+	/// </summary>
+	public const string cNEWS_URL = "http://127.0.0.1:8765/";
 	public static readonly string[] cSUB_MENUS = { "SubMain", "SubOptions", "SubGameOver", "SubTutorial", "SubPause", "SubShop", "SubMissions" };
 	public static readonly string[] cPOPUPS = { "PopupOk", "PopupYesNo", "PopupYesNoCancel", "PopupNoButtons", "PopupOkPitch",
 		"PopupSpinner", "PopupUnlockChar", "PopupEarnedStars", "PopupJustSpinner", "PopupSocialShare", "PopupNewsfeed",
@@ -31,8 +35,9 @@ public static class clStart {
 	/// <summary>
 	/// Builds the scene of a new start of the player, as Unity loads the first scene.
 	/// </summary>
-	public static void mBuildScene(string aSaveFolder, RuntimePlatform aPlatform, DeviceType aDevice) {
+	public static void mBuildScene(string aSaveFolder, RuntimePlatform aPlatform, DeviceType aDevice, string aNewsURL = cNEWS_URL) {
 		Engine.Reset();
+		clNewsManager.cURL = aNewsURL;
 		Screen.width = 1280;
 		Screen.height = 640;
 		Application.platform = aPlatform;

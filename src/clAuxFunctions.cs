@@ -16,18 +16,18 @@ using System.Linq;
 public class clAuxFunctions
 {
 	/// <summary>
-	/// Editor on macOS gives the project folder with a trailing slash; Windows editor keeps the
-	/// Assets path; devices use persistent data.
+	/// Editor on macOS gives the project folder; other desktops the data folder; devices use
+	/// persistent data. Each ends with a slash, as callers append a file name.
 	/// </summary>
 	public static string mGetApplicationSavePath()
 	{
-		string wReturn = Application.dataPath;
+		string wReturn = Application.dataPath + "/";
 
 		switch(Application.platform)
 		{
 			//mac osx
 			case RuntimePlatform.OSXEditor:
-				wReturn = wReturn.Substring(0, wReturn.LastIndexOf("/")) + "/";
+				wReturn = Application.dataPath.Substring(0, Application.dataPath.LastIndexOf("/")) + "/";
 			break;
 			//pc
 			case RuntimePlatform.WindowsEditor:

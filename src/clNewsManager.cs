@@ -27,7 +27,10 @@ public class clNewsManager : MonoBehaviour {
 	private const string cDATA_FILENAME = "newsfeed.dat";
 	private const int cSHOW_AT_RUN_DEFAULT = 1;
 	private const string cIMAGE_FILENAME = "newsfeed.jpg";
-	private const string cURL = "https://www.calvora.com/";
+	/// <summary>
+	/// Set by the host from its settings.
+	/// </summary>
+	public static string cURL = "https://www.calvora.com/";
 	private const int cIMAGE_SIZE = 512;
 
 	private const int cRESULT_OK = 0;
