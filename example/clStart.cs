@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
-using System.Threading;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -18,6 +20,31 @@ public static class clStart {
 	public static readonly string[] cPOPUPS = { "PopupOk", "PopupYesNo", "PopupYesNoCancel", "PopupNoButtons", "PopupOkPitch",
 		"PopupSpinner", "PopupUnlockChar", "PopupEarnedStars", "PopupJustSpinner", "PopupSocialShare", "PopupNewsfeed",
 		"PopupHint", "PopupMissionReward", "PopupRevive", "PopupTutorial" };
+
+	private static Dictionary<FieldInfo, object> pStatics;
+
+	/// <summary>
+	/// A new start of the player begins with the game's static fields as a new process has them:
+	/// the first start records them, each later one (the tests' restarts) puts them back.
+	/// </summary>
+	private static void mResetStatics() {
+		bool lFirst = pStatics == null;
+		if (lFirst) pStatics = new Dictionary<FieldInfo, object>();
+		foreach (Type lType in typeof(clLoader).Assembly.GetTypes()) {
+			if (lType.IsGenericTypeDefinition) continue;
+			foreach (FieldInfo lField in lType.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				if (lField.IsLiteral || lField.IsInitOnly) continue;
+				if (lFirst) pStatics[lField] = mCopy(lField.GetValue(null));
+				else lField.SetValue(null, mCopy(pStatics[lField]));
+			}
+		}
+	}
+
+	private static object mCopy(object aValue) {
+		if (aValue is Array) return ((Array)aValue).Clone();
+		if (aValue is IList && aValue.GetType().IsGenericType) return Activator.CreateInstance(aValue.GetType(), aValue);
+		return aValue;
+	}
 
 	private static GameObject mObject(string aName, Vector3 aPosition) {
 		GameObject lObject = new GameObject(aName);
@@ -37,6 +64,7 @@ public static class clStart {
 	/// </summary>
 	public static void mBuildScene(string aSaveFolder, RuntimePlatform aPlatform, DeviceType aDevice, string aNewsURL = cNEWS_URL) {
 		Engine.Reset();
+		mResetStatics();
 		clNewsManager.cURL = aNewsURL;
 		Screen.width = 1280;
 		Screen.height = 640;
@@ -44,7 +72,6 @@ public static class clStart {
 		SystemInfo.deviceType = aDevice;
 		Directory.CreateDirectory(aSaveFolder);
 		Application.persistentDataPath = Application.dataPath = Path.GetFullPath(aSaveFolder);
-		clMonoBase.pWarmUpDone = false;
 
 		GameObject lMainCamera = mObject("Main Camera", new Vector3(0f, 0f, -10f));
 		lMainCamera.tag = "MainCamera";
