@@ -287,6 +287,7 @@ namespace UnityEngine {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum TextAlignment { Left, Center, Right }
 
+	/// <summary>Its text is printed when it is shown and at each change while shown.</summary>
 	public class TextMesh : Component {
 		string mText = "";
 		public Color color = Color.white;

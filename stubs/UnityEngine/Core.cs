@@ -307,6 +307,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Wake(Component c) {
+			if (c is TextMesh && ((TextMesh)c).text != "") Debug.Log("[" + c.name + "] " + ((TextMesh)c).text);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null || mb.mDestroyed) return;
 			if (!mb.mAwoken) { mb.mAwoken = true; Invoke(mb, "Awake", null, false); }
