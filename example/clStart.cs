@@ -88,7 +88,11 @@ public static class clStart {
 		GameObject lDeal = mObject("Deal", Vector3.zero);
 		clDeal lDeals = lDeal.AddComponent<clDeal>();
 		lDeals.deals = new clDeal.stDeal[3];
+		string[] lNames = { "MACHINE GUN", "RPG", "SHOTGUN" };
+		string[] lDescs = { "+100 rounds next game", "+5 rockets next game", "+25 shells next game" };
 		for (int i = 0; i < 3; i++) {
+			lDeals.deals[i].dealName = lNames[i];
+			lDeals.deals[i].dealDesc = lDescs[i];
 			lDeals.deals[i].productID = i;
 			lDeals.deals[i].dealIco = new Sprite();
 		}

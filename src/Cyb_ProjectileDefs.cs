@@ -36,9 +36,9 @@ public class clProjectile_A : clProjectile
         pType = aType;
         pID = aID;
 
-        // Facing comes from the spawn rotation: a yaw below 90 degrees moves left, otherwise
-        // right.
-        pDirection = pTransform.rotation.eulerAngles.y < 90.0f ? enDirection.Left : enDirection.Right;
+        // Facing comes from the spawn rotation: a yaw below 90 degrees moves right, otherwise
+        // left.
+        pDirection = pTransform.rotation.eulerAngles.y < 90.0f ? enDirection.Right : enDirection.Left;
 
         pEnabled = true;
     }
@@ -96,7 +96,7 @@ public class clProjectile_B : clProjectile
         pType = aType;
         pID = aID;
 
-        pDirection = pTransform.rotation.eulerAngles.y < 90.0f ? enDirection.Left : enDirection.Right;
+        pDirection = pTransform.rotation.eulerAngles.y < 90.0f ? enDirection.Right : enDirection.Left;
 
         pEnabled = true;
     }
@@ -155,7 +155,7 @@ public class clProjectile_C : clProjectile
         pType = aType;
         pID = aID;
 
-        pDirection = pTransform.rotation.eulerAngles.y < 90.0f ? enDirection.Left : enDirection.Right;
+        pDirection = pTransform.rotation.eulerAngles.y < 90.0f ? enDirection.Right : enDirection.Left;
 
         pEnabled = true;
     }

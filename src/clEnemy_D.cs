@@ -101,7 +101,7 @@ public class clEnemy_D : clEnemy {
             pFork.localPosition = new Vector3(pFork.localPosition.x, _parNewForkY, pFork.localPosition.z);
 
             if (_parValUp >= 1f) {
-                pTime = _parValUp - 1f;
+                pAction.pTime = _parValUp - 1f;
                 pAction.pCtrl = enActionCtrl.Idle;
             }
             break;
@@ -121,7 +121,7 @@ public class clEnemy_D : clEnemy {
             pFork.localPosition = new Vector3(pFork.localPosition.x, _parNewForkY2, pFork.localPosition.z);
 
             if (_valDwn >= 1f) {
-                pTime = _valDwn - 1f;
+                pAction.pTime = _valDwn - 1f;
                 pAction.pCtrl = enActionCtrl.Null;
             }
             break;

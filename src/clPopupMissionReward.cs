@@ -116,6 +116,7 @@ public class clPopupMissionReward : clPopup
 			Debug.Log("Ok button pressed");
 		
 		LoadNextMission();
+		buttonRestoreFlag = true;
 	}
 	
 	

@@ -377,6 +377,7 @@ public class clSubGameOver : clSubMenu
 		clNotificationCenter.AddObserver(this, "NTF_VIDEO_REWARD_SHOWN");
 		clNotificationCenter.AddObserver(this, "NTF_VIDEO_REWARD_COMPLETE");
 		clNotificationCenter.AddObserver(this, "NTF_VIDEO_REWARD_INCOMPLETE");
+		clNotificationCenter.AddObserver(this, "NTF_VIDEO_REWARD_FAILED");
 		
 		clNotificationCenter.AddObserver(this, "NTF_RESTOREDATAPIVOTS");
 		
@@ -398,6 +399,7 @@ public class clSubGameOver : clSubMenu
 		clNotificationCenter.RemoveObserver(this, "NTF_VIDEO_REWARD_SHOWN");
 		clNotificationCenter.RemoveObserver(this, "NTF_VIDEO_REWARD_COMPLETE");
 		clNotificationCenter.RemoveObserver(this, "NTF_VIDEO_REWARD_INCOMPLETE");
+		clNotificationCenter.RemoveObserver(this, "NTF_VIDEO_REWARD_FAILED");
 		
 		clNotificationCenter.RemoveObserver(this, "NTF_RESTOREDATAPIVOTS");
 		
@@ -626,6 +628,12 @@ public class clSubGameOver : clSubMenu
 			// Unknown product IDs grant nothing and open no popup.
 			default:{}break;
 		}
+	}
+	
+	public void NTF_VIDEO_REWARD_FAILED()
+	{
+		KillIncentivisedPopup();
+		NTF_VIDEO_REWARD_INCOMPLETE();
 	}
 	
 	public void NTF_VIDEO_REWARD_INCOMPLETE()

@@ -1,7 +1,7 @@
 // Stand-in for the Sdkbox IAP billing plug-in (namespace Sdkbox), written from its caller in
 // src/clIAPManager.cs. It always answers unpaid; only a test's own call (pTestPays, mTestAddOwned)
-// makes it pay or restore. Answers come on the next Update, by calling the callback methods by name
-// on the other components of the IAP's GameObject, as Unity's inspector events would.
+// makes it pay or restore. Answers come at the end of the next frame, by calling the callback
+// methods by name on the other components of the IAP's GameObject, as Unity's inspector events would.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -82,9 +82,10 @@ namespace Sdkbox
 			pAnswers.Add(new stAnswer { pFrame = Engine.frameCount, pMethod = aMethod, pArgs = aArgs });
 		}
 
-		void Update()
+		void LateUpdate()
 		{
-			// Answers asked for in this frame wait for the next one.
+			// Answers asked for in this frame wait for the end of the next one, after the caller's
+			// own Update of that frame, as a store answers after its caller has shown its wait.
 			List<stAnswer> lAnswers = pAnswers.FindAll(a => a.pFrame < Engine.frameCount);
 			pAnswers.RemoveAll(a => a.pFrame < Engine.frameCount);
 			foreach (stAnswer lAnswer in lAnswers) mDeliver(lAnswer.pMethod, lAnswer.pArgs);

@@ -9,7 +9,9 @@ using System.Linq;
 namespace UnityEngine {
 
 	public class Collider : Component {
-		public bool enabled = true;
+		internal bool mColliderEnabled = true;
+		/// <summary>A collider switched off forgets what it touched: on again, it enters anew.</summary>
+		public bool enabled { get { return mColliderEnabled; } set { mColliderEnabled = value; if (!value) Physics.Forget(this); } }
 		public bool isTrigger = true;
 		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
 		internal bool Live { get { return enabled && !mDestroyed && gameObject.activeInHierarchy; } }
@@ -77,6 +79,11 @@ namespace UnityEngine {
 		internal static void Register(Component c) {
 			Collider col = c as Collider;
 			if (col != null) { sIds[col] = sIds.Count; sColliders.Add(col); }
+		}
+
+		internal static void Forget(Collider c) {
+			int id;
+			if (sIds.TryGetValue(c, out id)) sTouching.RemoveWhere(k => (int)(k >> 32) == id || (int)(uint)k == id);
 		}
 
 		/// <summary>Sends OnTriggerEnter to both objects when two live colliders start to overlap.</summary>

@@ -73,6 +73,7 @@ namespace UnityEngine {
 			if (mActiveSelf == value) return;
 			bool was = activeInHierarchy;
 			if (!value && was && mInScene) Engine.Broadcast(this, false);
+			if (!value && mInScene) foreach (Collider c in GetComponentsInChildren<Collider>(true)) Physics.Forget(c);
 			mActiveSelf = value;
 			if (value && activeInHierarchy && mInScene) Engine.Broadcast(this, true);
 		}
