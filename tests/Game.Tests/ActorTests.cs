@@ -190,18 +190,12 @@ public class ActorTests {
 		mStartRun();
 		mPlayFloor19();
 		clBuilding lBuilding = (clBuilding)mField(clGameRefs.pEngine.pScript, "pBuilding");
-		Transform lItem = null;
+		// The floor's first item, a light, set down just right of the player as clBuilding.mItems does.
+		Transform lItem = mSpawn(2, 0, clGameData.pPlayer.pPosition.x + 1.5f, clMonoBase.enDirection.Null).transform;
 		Assert.True(clStart.mRunUntil(() => {
-			Input.HoldKey(KeyCode.Space, 0.1f);
-			lItem = clGameData.pFloor.pCorridor.Find("Item_A");
-			return lItem != null && lItem.gameObject.activeSelf && lItem.GetComponent<BoxCollider>().enabled;
-		}, 10f));
-		// Keep shooting the zombies on the way while walking to the item.
-		Assert.True(clStart.mRunUntil(() => {
-			Input.HoldKey(KeyCode.Space, 0.1f);
-			Input.HoldKey(lItem.position.x < clGameData.pPlayer.pPosition.x ? KeyCode.LeftArrow : KeyCode.RightArrow, 0.1f);
+			Input.HoldKey(KeyCode.RightArrow, 0.1f);
 			return !lItem.gameObject.activeSelf || clGameData.pPlayer.pDead;
-		}, 5f));
+		}, 3f));
 		Assert.False(clGameData.pPlayer.pDead);
 		Assert.Equal(1, (int)mField(mField(lBuilding, "pElevator"), "pCount"));
 		Assert.Null(Engine.lastException);

@@ -25,8 +25,8 @@ public class RunTests {
 	}
 
 	/// <summary>From a new start, with the tutorial already seen, to a run under the player's control.</summary>
-	static void mStartRun(DeviceType aDevice = DeviceType.Desktop) {
-		clTestGame.mStartToMenu(aDevice: aDevice);
+	static void mStartRun() {
+		clTestGame.mStartToMenu();
 		clGameRefs.pProfileManager.mSetTutorial(false);
 		mTapPlay();
 		Assert.True(clStart.mRunUntil(() => mCtrlBox().pEnabled && !clGameData.pFloor.pElevator, 10f));

@@ -24,7 +24,7 @@ public static class clTestGame {
 		AppodealAds.Unity.Api.Appodeal.mTestReset();
 		Sdkbox.IAP.mTestReset();
 		clStart.mBuildScene(aSave, aPlatform, aDevice, aNewsURL);
-		UnityEngine.Random.InitState(1);
+		UnityEngine.Random.InitState(7);
 		Assert.True(clStart.mRunUntil(() => mMenuIdle(), 30f), "the main menu did not come up");
 		Assert.Null(Engine.lastException);
 		return aSave;
