@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 
 /// <summary>
-/// dotnet run --project example [--android] [--touch] [--save DIR] [--news URL]
+/// dotnet run --project example [--android | --ios] [--touch] [--save DIR] [--news URL]
 /// Reads one command a line: a key name (LeftArrow, RightArrow, Space, LeftControl, Escape) with
 /// an optional number of seconds to hold it, "tap X Y" for a touch at a screen point, "wait S" to
 /// let S seconds pass before the next command, "quit". The end of the input quits too.
@@ -21,6 +21,7 @@ public static class Program {
 		for (int i = 0; i < aArgs.Length; i++) {
 			if (aArgs[i] == "--news") lNews = aArgs[++i];
 			if (aArgs[i] == "--android") { lPlatform = RuntimePlatform.Android; lDevice = DeviceType.Handheld; }
+			if (aArgs[i] == "--ios") { lPlatform = RuntimePlatform.IPhonePlayer; lDevice = DeviceType.Handheld; }
 			if (aArgs[i] == "--touch") lDevice = DeviceType.Handheld;
 			if (aArgs[i] == "--save") lSave = aArgs[++i];
 		}
