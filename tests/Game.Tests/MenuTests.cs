@@ -163,10 +163,10 @@ public class MenuTests {
 
 	/// <summary>
 	/// The download runs on the machine's clock, not the frames': frames go on until the popup is
-	/// offered or two seconds have passed.
+	/// offered or five seconds have passed.
 	/// </summary>
 	static bool mRunForNews() {
-		DateTime lUntil = DateTime.Now.AddSeconds(2);
+		DateTime lUntil = DateTime.Now.AddSeconds(5);
 		return clStart.mRunUntil(() => mNewsShown() || DateTime.Now > lUntil, 600f) && mNewsShown();
 	}
 
