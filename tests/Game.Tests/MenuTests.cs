@@ -167,7 +167,8 @@ public class MenuTests {
 	/// </summary>
 	static bool mRunForNews() {
 		DateTime lUntil = DateTime.Now.AddSeconds(5);
-		return clStart.mRunUntil(() => mNewsShown() || DateTime.Now > lUntil, 600f) && mNewsShown();
+		while (!mNewsShown() && DateTime.Now < lUntil) clStart.mRun(1);
+		return mNewsShown();
 	}
 
 	/// <summary>nf_N.jpg as the news server keeps it: an image whose last 130 bytes start with the two store links.</summary>
