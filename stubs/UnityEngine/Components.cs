@@ -216,7 +216,6 @@ namespace UnityEngine {
 		public void SetFloat(string name, float value) { mParameters[name] = value; }
 		public void SetBool(string name, bool value) { mParameters[name] = value; }
 		public void SetInteger(string name, int value) { mParameters[name] = value; }
-		public void SetTrigger(string name) { mParameters[name] = true; }
 
 		internal void Advance(float dt) {
 			Init();
@@ -271,7 +270,6 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		public bool enabled = true;
 		public Material material;
-		public Material[] materials = new Material[0];
 		public string sortingLayerName = "Default";
 		internal MaterialPropertyBlock mBlock;
 		public void SetPropertyBlock(MaterialPropertyBlock properties) { mBlock = properties; }
@@ -340,7 +338,5 @@ namespace UnityEngine {
 		public bool loop;
 		public float startDelay;
 		public float startLifetime = 1;
-		public void Play() { }
-		public void Stop() { }
 	}
 }

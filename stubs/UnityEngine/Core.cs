@@ -100,7 +100,6 @@ namespace UnityEngine {
 				if (includeInactive || go.activeInHierarchy) l.AddRange(go.GetComponents<T>());
 			return l.ToArray();
 		}
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
 			bool lFound = false;
@@ -162,7 +161,6 @@ namespace UnityEngine {
 			Engine.StepCoroutine(c, true);
 			return c;
 		}
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -205,11 +203,8 @@ namespace UnityEngine {
 			set { localRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
@@ -217,10 +212,8 @@ namespace UnityEngine {
 			return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
 		}
 		public void Translate(Vector3 translation) { position += rotation * translation; }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 
 		public int childCount { get { return mChildren.Count; } }
-		public Transform GetChild(int index) { return mChildren[index]; }
 		public Transform Find(string n) {
 			Transform t = this;
 			foreach (string part in n.Split('/')) {
@@ -410,7 +403,6 @@ namespace UnityEngine {
 			}
 			sCoroutines.Remove(c);
 		}
-		internal static void StopCoroutines(MonoBehaviour mb) { sCoroutines.RemoveAll(c => c.mOwner == mb); }
 	}
 
 	public class WaitForSeconds {
@@ -422,5 +414,4 @@ namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute(int minLines, int maxLines) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }

@@ -30,7 +30,7 @@ namespace UnityEngine {
 		public static int height = 720;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
 	public static class SystemInfo {
@@ -52,13 +52,12 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 		public static void Break() { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
-	public enum KeyCode { None, Space, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, LeftControl, Return }
+	public enum KeyCode { None, Space, Escape, LeftArrow, RightArrow, LeftControl }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch {
