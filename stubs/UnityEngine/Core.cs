@@ -309,15 +309,14 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Sends Awake/OnEnable (or OnDisable) down a tree that became active (or inactive).</summary>
+		/// <summary>The subtrees of inactive children are left out: their state did not change.</summary>
 		internal static void Broadcast(GameObject root, bool active) {
-			foreach (GameObject go in Tree(root).ToList()) {
-				if (go != root && !go.mActiveSelf) continue;
-				if (active && !go.activeInHierarchy) continue;
-				foreach (Component c in go.mComponents.ToArray()) {
-					if (active) Wake(c);
-					else if (c is MonoBehaviour && ((MonoBehaviour)c).mEnabled && ((MonoBehaviour)c).mAwoken) Invoke(c, "OnDisable", null, false);
-				}
+			foreach (Component c in root.mComponents.ToArray()) {
+				if (active) Wake(c);
+				else if (c is MonoBehaviour && ((MonoBehaviour)c).mEnabled && ((MonoBehaviour)c).mAwoken) Invoke(c, "OnDisable", null, false);
 			}
+			foreach (Transform t in root.transform.mChildren.ToArray())
+				if (t.gameObject.mActiveSelf) Broadcast(t.gameObject, active);
 		}
 
 		/// <summary>Puts a freshly built tree into the scene: registers it and wakes what is active.</summary>
