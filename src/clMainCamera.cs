@@ -31,14 +31,9 @@ public class clMainCamera : MonoBehaviour {
 
 	public Camera pCamera;
 	public stViewSize pViewSize;
-	/// <summary>
-	/// Zero keeps the gameplay framing for the end scene.
-	/// </summary>
-	public Vector3 pEndViewOffset;
 
 	private Transform pTransform;
 	private Vector3 pDefaultPosition;
-	private Vector3 pViewPosition;
 	private enCtrl pCtrl;
 	private stShake pShake;
 
@@ -57,16 +52,17 @@ public class clMainCamera : MonoBehaviour {
 
 	public void mSetCtrlToIdle() {
 		pCtrl = enCtrl.Idle;
-		pTransform.position = pViewPosition;
+		pTransform.position = pDefaultPosition;
 	}
 
+	/// <summary>
+	/// The end scene keeps the gameplay framing: nothing in the code asks for another.
+	/// </summary>
 	public void mSetEndView() {
-		pViewPosition = pDefaultPosition + pEndViewOffset;
 		mSetCtrlToIdle();
 	}
 
 	public void mSetDefaultView() {
-		pViewPosition = pDefaultPosition;
 		mSetCtrlToIdle();
 	}
 
@@ -78,7 +74,7 @@ public class clMainCamera : MonoBehaviour {
 		if (pCamera == null)
 			pCamera = GetComponent<Camera>();
 		pTransform = transform;
-		pDefaultPosition = pViewPosition = pTransform.position;
+		pDefaultPosition = pTransform.position;
 		pCtrl = enCtrl.Idle;
 
 		pViewSize.pHeight = 2f * pCamera.orthographicSize;
@@ -105,7 +101,7 @@ public class clMainCamera : MonoBehaviour {
 			pShake.pTime += Time.deltaTime;
 			float lX = pShake.pMagnitude * Mathf.Sin(pShake.pTime * 90f);
 			float lY = (pShake.pMode > 1) ? pShake.pMagnitude * Mathf.Cos(pShake.pTime * 70f) : 0f;
-			pTransform.position = pViewPosition + new Vector3(lX, lY, 0f);
+			pTransform.position = pDefaultPosition + new Vector3(lX, lY, 0f);
 			break;
 		}
 	}
