@@ -10,13 +10,9 @@ using Xunit;
 /// </summary>
 public class EndTests {
 
-	private static GameObject mMenu(string aPath) {
-		return clTestGame.mFind("MenuManager/" + clGameRefs.pMenuManager.pScript.pSubMenu.gameObject.name + "/" + aPath);
-	}
-
 	/// <summary>Taps Play on the main menu and runs until the run is under way.</summary>
 	private static void mPlay() {
-		clTestGame.mTap(mMenu("MainPivot/BtPlay"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtPlay"));
 		Assert.True(clStart.mRunUntil(() => clGameData.pGame.pRunning && clGameRefs.pEngine.pScript != null, 10f));
 		clStart.mRun(60);
 	}
@@ -88,7 +84,7 @@ public class EndTests {
 		clStart.mRun(30);
 		Assert.Equal(0, mPopups());
 		Assert.False(clGameData.pGame.pRunning);
-		Assert.Equal("300", mMenu("MainPivot/Score").GetComponent<TextMesh>().text);
+		Assert.Equal("300", clTestGame.mMenuObject("MainPivot/Score").GetComponent<TextMesh>().text);
 		Assert.Null(Engine.lastException);
 	}
 
@@ -120,18 +116,18 @@ public class EndTests {
 		Appodeal.pTestNoRewardedVideo = true;
 		mPlay();
 		mDie(1234);
-		Assert.Equal("1,234", mMenu("MainPivot/Score").GetComponent<TextMesh>().text);
-		Assert.Equal("1,234", mMenu("MainPivot/Best").GetComponent<TextMesh>().text);
-		Assert.False(mMenu("MainPivot/DealPivot").activeSelf);
+		Assert.Equal("1,234", clTestGame.mMenuObject("MainPivot/Score").GetComponent<TextMesh>().text);
+		Assert.Equal("1,234", clTestGame.mMenuObject("MainPivot/Best").GetComponent<TextMesh>().text);
+		Assert.False(clTestGame.mMenuObject("MainPivot/DealPivot").activeSelf);
 
 		clTestGame.mStartToMenu(lSave);
 		Assert.Equal(1234, clGameRefs.pProfileManager.mGetScoreBest());
 		Appodeal.pTestNoRewardedVideo = true;
 		mPlay();
 		mDie(500);
-		Assert.Equal("500", mMenu("MainPivot/Score").GetComponent<TextMesh>().text);
-		Assert.Equal("1,234", mMenu("MainPivot/Best").GetComponent<TextMesh>().text);
-		clTestGame.mTap(mMenu("MainPivot/BtMenu"));
+		Assert.Equal("500", clTestGame.mMenuObject("MainPivot/Score").GetComponent<TextMesh>().text);
+		Assert.Equal("1,234", clTestGame.mMenuObject("MainPivot/Best").GetComponent<TextMesh>().text);
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtMenu"));
 		Assert.True(clStart.mRunUntil(() => clTestGame.mMenuIdle() && clGameRefs.pMenuManager.pScript.pSubMenu is clSubMain, 10f));
 		Assert.Null(Engine.lastException);
 	}
@@ -160,7 +156,7 @@ public class EndTests {
 				mDie(100);
 				Assert.Equal(!aNoAds && i == 3, lScreen.ToString().Contains("Appodeal: show interstitial"));
 				if (i == 3) break;
-				clTestGame.mTap(mMenu("MainPivot/BtRetry"));
+				clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtRetry"));
 				Assert.True(clStart.mRunUntil(() => clGameData.pGame.pRunning, 10f), "no new run");
 				Assert.Null(clGameRefs.pMenuManager.pScript.pSubMenu);
 				clStart.mRun(60);
@@ -177,12 +173,12 @@ public class EndTests {
 		clTestGame.mStartToMenu();
 		mPlay();
 		mDie(0);
-		clTestGame.mTap(mMenu("MainPivot/DealPivot/BtDeal"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/DealPivot/BtDeal"));
 		Assert.True(clStart.mRunUntil(() => GameObject.FindObjectOfType<clPopupOk>() != null, 5f), "no reward popup");
 		int lProduct = clDeal.instance.deals[clDeal.lastDealIndex].productID;
 		Assert.Equal(new[] { 100, 5, 25 }[lProduct], clGameRefs.pArmory.mGetWeaponAmmo(new[] { clArmory.cWEAPON_RIFFLE, clArmory.cWEAPON_RPG, clArmory.cWEAPON_SHOTGUN }[lProduct]));
 		mTapPopup("BtA");
-		clTestGame.mTap(mMenu("MainPivot/BtMenu"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtMenu"));
 		Assert.True(clStart.mRunUntil(() => clTestGame.mMenuIdle() && clGameRefs.pMenuManager.pScript.pSubMenu is clSubMain, 10f));
 		Assert.Equal(lProduct, clSubMain.extraType);
 		mPlay();
@@ -199,7 +195,7 @@ public class EndTests {
 		mDie(0);
 		Appodeal.pTestVideoClosedEarly = !aFails;
 		Appodeal.pTestVideoFailsToLoad = aFails;
-		clTestGame.mTap(mMenu("MainPivot/DealPivot/BtDeal"), 60);
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/DealPivot/BtDeal"), 60);
 		Assert.NotNull(GameObject.FindObjectOfType<clPopupOk>());
 		Assert.Equal(1, mPopups());
 		Assert.Equal(0, clGameRefs.pArmory.mGetWeaponAmmo(clArmory.cWEAPON_SHOTGUN) + clGameRefs.pArmory.mGetWeaponAmmo(clArmory.cWEAPON_RPG) + clGameRefs.pArmory.mGetWeaponAmmo(clArmory.cWEAPON_RIFFLE));
@@ -213,7 +209,7 @@ public class EndTests {
 	[Fact]
 	public void VictoryPlaysTheEndRoomSavesTheScoreAndReturnsToTheMainMenu() {
 		clTestGame.mStartToMenu();
-		clTestGame.mTap(mMenu("MainPivot/BtPlay"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtPlay"));
 		Assert.True(clStart.mRunUntil(() => clGameData.pGame.pRunning, 10f));
 		clGameData.pFloor.pNumber = 1;
 		clGameData.pProperties.pScore = 5000;

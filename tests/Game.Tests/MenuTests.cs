@@ -16,10 +16,6 @@ public class MenuTests {
 
 	static clMenuManager Menu { get { return clGameRefs.pMenuManager.pScript; } }
 
-	static GameObject mButton(string aName) {
-		return Menu.pSubMenu.transform.Find(aName).gameObject;
-	}
-
 	static GameObject mPopupButton(int aID, string aName = "BtA") {
 		return Menu.pPopupManager.GetPopupInstanceByID(aID).transform.Find(aName).gameObject;
 	}
@@ -31,9 +27,9 @@ public class MenuTests {
 	[Fact]
 	public void OptionsOpensAndItsBackButtonReturnsToTheMainMenu() {
 		clTestGame.mStartToMenu();
-		clTestGame.mTap(mButton("MainPivot/BtOptions"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtOptions"));
 		Assert.True(clStart.mRunUntil(() => mShows(clMenuManager.SUB_IDX_OPTIONS), 2f));
-		clTestGame.mTap(mButton("BtBack"));
+		clTestGame.mTap(clTestGame.mMenuObject("BtBack"));
 		Assert.True(clStart.mRunUntil(() => mShows(clMenuManager.SUB_IDX_MAIN_MENU), 2f));
 		Assert.IsType<clSubMain>(Menu.pSubMenu);
 		Assert.Null(Engine.lastException);
@@ -42,7 +38,7 @@ public class MenuTests {
 	[Fact]
 	public void HowToPlayOpensTheTutorialPopupAndItsButtonClosesIt() {
 		clTestGame.mStartToMenu();
-		clTestGame.mTap(mButton("MainPivot/BtTutorial"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtTutorial"));
 		Assert.IsType<clPopupTutorial>(Menu.pPopupManager.GetPopupInstanceByID(1));
 		clTestGame.mTap(mPopupButton(1));
 		Assert.Null(Menu.pPopupManager.GetPopupInstanceByID(1));
@@ -52,7 +48,7 @@ public class MenuTests {
 	[Fact]
 	public void RateOpensTheMarketAndSetsTheRateFlag() {
 		clTestGame.mStartToMenu();
-		clTestGame.mTap(mButton("MainPivot/BtRate"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtRate"));
 		Assert.Equal("market://details?id=com.example.app", Application.lastOpenedURL);
 		object lData = typeof(clProfileManager).GetField("pData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(clGameRefs.pProfileManager);
 		Assert.Equal(1, ((clProfileManager.clData)lData).pRate);
@@ -63,7 +59,7 @@ public class MenuTests {
 	[InlineData(RuntimePlatform.Android, DeviceType.Handheld)]
 	public void LikeOffLineShowsNoInternetAndOkClosesIt(RuntimePlatform aPlatform, DeviceType aDevice) {
 		clTestGame.mStartToMenu(null, aPlatform, aDevice);
-		clTestGame.mTap(mButton("MainPivot/BtLike"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtLike"));
 		clPopupOk lPopup = Assert.IsType<clPopupOk>(Menu.pPopupManager.GetPopupInstanceByID(1));
 		Assert.Equal("Error", lPopup.caption.text);
 		Assert.Equal("no internet?", lPopup.message.text);
@@ -80,7 +76,7 @@ public class MenuTests {
 		Console.SetOut(lOut);
 		try {
 			clTestGame.mStartToMenu(null, RuntimePlatform.Android, DeviceType.Handheld);
-			clTestGame.mTap(mButton("MainPivot/BtGameCenter"));
+			clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtGameCenter"));
 			clGameRefs.pGameManager.mGameCenterPostScore();
 		} finally {
 			Console.SetOut(lConsole);
@@ -97,14 +93,14 @@ public class MenuTests {
 	[Fact]
 	public void PauseButtonFreezesTheRunAndResumeGoesOn() {
 		clTestGame.mStartToMenu();
-		clTestGame.mTap(mButton("MainPivot/BtPlay"));
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtPlay"));
 		// The HUD slides down into view when the player walks in.
 		Assert.True(clStart.mRunUntil(() => clGameRefs.pHUD != null && clGameRefs.pHUD.transform.position.y == 0f && clScreenFader.pAlpha <= 0f, 15f));
 		clTestGame.mTap(clGameRefs.pHUD.transform.Find("BtPause").gameObject);
 		Assert.True(clStart.mRunUntil(() => mShows(clMenuManager.SUB_IDX_PAUSE), 1f));
 		Assert.True(clGameData.pPaused);
 		Assert.Equal(0f, Time.timeScale);
-		clTestGame.mTap(mButton("BtResume"));
+		clTestGame.mTap(clTestGame.mMenuObject("BtResume"));
 		Assert.True(clStart.mRunUntil(() => Menu.pCurrentState == clMenuManager.STATE.OFFLINE, 1f));
 		Assert.False(clGameData.pPaused);
 		Assert.Equal(1f, Time.timeScale);
@@ -116,12 +112,12 @@ public class MenuTests {
 		clTestGame.mStartToMenu();
 		clGameRefs.pGameManager.mEventBtTutorial();
 		Assert.True(clStart.mRunUntil(() => mShows(clMenuManager.SUB_IDX_TUTORIAL), 2f));
-		clTestGame.mTap(mButton("BtBack"));
+		clTestGame.mTap(clTestGame.mMenuObject("BtBack"));
 		Assert.True(clStart.mRunUntil(() => mShows(clMenuManager.SUB_IDX_MAIN_MENU), 2f));
 		Menu.RequestMenuIndex(clMenuManager.SUB_IDX_MISSIONS);
 		Assert.True(clStart.mRunUntil(() => mShows(clMenuManager.SUB_IDX_MISSIONS), 2f));
 		Assert.IsType<clSubMissions>(Menu.pSubMenu);
-		clTestGame.mTap(mButton("BtBack"));
+		clTestGame.mTap(clTestGame.mMenuObject("BtBack"));
 		Assert.True(clStart.mRunUntil(() => mShows(clMenuManager.SUB_IDX_MAIN_MENU), 2f));
 		Assert.Null(Engine.lastException);
 	}

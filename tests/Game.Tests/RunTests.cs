@@ -20,7 +20,7 @@ public class RunTests {
 
 	/// <summary>Taps Play on the main menu and runs until the run has started.</summary>
 	static void mTapPlay() {
-		clTestGame.mTap(clGameRefs.pMenuManager.pScript.pSubMenu.transform.Find("MainPivot/BtPlay").gameObject);
+		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtPlay"));
 		Assert.True(clStart.mRunUntil(() => clGameRefs.pEngine != null && clGameRefs.pEngine.pScript != null && mCtrlBox() != null, 5f));
 	}
 

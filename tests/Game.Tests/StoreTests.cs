@@ -73,7 +73,7 @@ public class StoreTests {
 		clMenuManager lMenu = clGameRefs.pMenuManager.pScript;
 		clGameRefs.pGameManager.mEventBtShop();
 		Assert.True(clStart.mRunUntil(() => clTestGame.mMenuIdle() && lMenu.activeSubMenuIndex == clMenuManager.SUB_IDX_SHOP, 5f));
-		clTestGame.mTap(lMenu.pSubMenu.transform.Find("BtBack").gameObject);
+		clTestGame.mTap(clTestGame.mMenuObject("BtBack"));
 		Assert.True(clStart.mRunUntil(() => clTestGame.mMenuIdle() && lMenu.activeSubMenuIndex == clMenuManager.SUB_IDX_MAIN_MENU, 2f));
 		Assert.IsType<clSubMain>(lMenu.pSubMenu);
 		Assert.Null(Engine.lastException);

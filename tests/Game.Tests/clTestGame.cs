@@ -46,11 +46,10 @@ public static class clTestGame {
 		clStart.mRun(aFrames);
 	}
 
-	public static GameObject mFind(string aPath) {
-		string[] lParts = aPath.Split('/', 2);
-		GameObject lRoot = GameObject.Find(lParts[0]);
-		if (lRoot == null || lParts.Length == 1) return lRoot;
-		Transform lChild = lRoot.transform.Find(lParts[1]);
-		return lChild != null ? lChild.gameObject : null;
+	/// <summary>
+	/// An object of the sub-menu on show, by its path inside it.
+	/// </summary>
+	public static GameObject mMenuObject(string aPath) {
+		return clGameRefs.pMenuManager.pScript.pSubMenu.transform.Find(aPath).gameObject;
 	}
 }
