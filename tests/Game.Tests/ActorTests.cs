@@ -86,6 +86,11 @@ public class ActorTests {
 		Assert.Equal(100, clGameData.pProperties.pScore);
 		Assert.Equal(lEnemies - 1, clGameData.pFloor.pEnemies);
 		Assert.Equal("100", mText("Score"));
+		// The hit's effect is removed a short time after it appears.
+		Transform lEffect = clGameRefs.pPlayfield.mGetParentFolder(clPlayfield.enParent.Particles).Find("EnemyImpact");
+		Assert.NotNull(lEffect);
+		clStart.mRun(90);
+		Assert.True(lEffect == null);
 		Assert.Null(Engine.lastException);
 	}
 
@@ -233,14 +238,30 @@ public class ActorTests {
 		mCollectItem(lBuilding, 2);
 		Assert.True(clGameData.pFloor.pCorridor.Find("PowerUp_A").gameObject.activeSelf);
 		Assert.True(clStart.mRunUntil(() => !lZombie.GetComponent<BoxCollider>().enabled, 5f));
-		// 3 bomb: its blast kills every enemy in the corridor at once.
-		GameObject lMutant = mSpawn(6, 5, -6f, clMonoBase.enDirection.Right);
-		GameObject lPusher = mSpawn(6, 2, 6f, clMonoBase.enDirection.Left);
-		int lScore = clGameData.pProperties.pScore;
+		Assert.Null(Engine.lastException);
+	}
+
+	[Fact]
+	public void TheBombKillsEveryEnemyInTheViewForItsPoints() {
+		mStartRun();
+		mPlayFloor19();
+		clBuilding lBuilding = (clBuilding)mField(clGameRefs.pEngine.pScript, "pBuilding");
+		// A mutant and a pusher, and zombies near both edges of the view, beside the floor's own.
+		mSpawn(6, 5, -6f, clMonoBase.enDirection.Right);
+		mSpawn(6, 2, 6f, clMonoBase.enDirection.Left);
+		mSpawn(6, 0, -9.2f, clMonoBase.enDirection.Right);
+		mSpawn(6, 0, 9.2f, clMonoBase.enDirection.Left);
+		Assert.Equal(0, clGameData.pProperties.pScore);
 		mCollectItem(lBuilding, 3);
-		Assert.False(lMutant.GetComponent<BoxCollider>().enabled);
-		Assert.False(lPusher.GetComponent<BoxCollider>().enabled);
-		Assert.Equal(lScore + 2100, clGameData.pProperties.pScore);
+		// Every enemy out, the floor's own too, is dead and has scored its points (by enemy id).
+		int[] lPoints = { 100, 200, 100, 1000, 1500, 2000 };
+		int lScore = 0;
+		foreach (clEnemy lEnemy in clGameData.pFloor.pCorridor.GetComponentsInChildren<clEnemy>()) {
+			Assert.False(lEnemy.GetComponent<BoxCollider>().enabled);
+			lScore += lPoints[lEnemy.pID];
+		}
+		Assert.True(lScore >= 2300);
+		Assert.Equal(lScore, clGameData.pProperties.pScore);
 		Assert.NotNull(clGameRefs.pPlayfield.mGetParentFolder(101).Find("LevelExplode"));
 		Assert.Null(Engine.lastException);
 	}

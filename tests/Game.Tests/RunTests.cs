@@ -64,6 +64,7 @@ public class RunTests {
 		Assert.Equal(0f, mPlayer().transform.position.x);
 		Assert.Equal(19, clGameData.pFloor.pNumber);
 		Assert.Equal("19", mBuilding().pTextDisplay.pText.text);
+		Assert.Equal("0", mHUD().pScore.pValue.text);
 		Assert.Null(Engine.lastException);
 	}
 
