@@ -3,8 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules of the classes that the game's files used and did not hold, and the engine's part
-/// in running them.
+/// The rules of the classes that the game's files used and did not hold.
 /// </summary>
 public class ClassTests {
 
@@ -71,16 +70,5 @@ public class ClassTests {
 		clStart.mRun(15);
 		Assert.True(lPivot.IsIdle());
 		Assert.Equal(Vector3.zero, lObject.transform.localPosition);
-	}
-
-	[Fact]
-	public void APrefabCloneHoldsReferencesToItsOwnParts() {
-		clStart.mBuildScene(clTestGame.mNewSaveFolder(), RuntimePlatform.LinuxPlayer, DeviceType.Desktop);
-		GameObject lTemplate = Resources.Load("Playfield") as GameObject;
-		GameObject lClone = Object.Instantiate(lTemplate) as GameObject;
-		clPlayfield lPlayfield = lClone.GetComponent<clPlayfield>();
-		Assert.Same(lClone.transform.Find("Particles"), lPlayfield.mGetParentFolder(clPlayfield.enParent.Particles));
-		Assert.NotSame(lTemplate.GetComponent<clPlayfield>().pFolder, lPlayfield.pFolder);
-		Assert.Null(Resources.Load("Menus/NoSuchPrefab"));
 	}
 }

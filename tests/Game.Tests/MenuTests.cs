@@ -130,17 +130,26 @@ public class MenuTests {
 	}
 
 	[Theory]
-	[InlineData(clPopupManager.POPUP_ID_SOCIAL_SHARE, typeof(clPopupSocialShare), 1)]
+	// The share popup's other buttons (name, then what its handler logs) run their own handlers.
+	[InlineData(clPopupManager.POPUP_ID_SOCIAL_SHARE, typeof(clPopupSocialShare), 1, "BtFreeGames", "FREE GAMES",
+		"BtGooglePlus", "G+", "BtFacebook", "FACEBOOK", "BtTwitter", "TWITTER", "BtFriends", "SHARE")]
 	[InlineData(clPopupManager.POPUP_ID_HINT, typeof(clPopupOk), 1)]
 	// The mission reward's first press loads the next mission; the second closes it.
 	[InlineData(clPopupManager.POPUP_ID_MISSION_REWARD, typeof(clPopupMissionReward), 2)]
-	public void UnrequestedPopupsOpenAndTheirButtonReportsToTheCaller(int aType, Type aClass, int aPresses) {
+	public void UnrequestedPopupsOpenAndTheirButtonReportsToTheCaller(int aType, Type aClass, int aPresses, params string[] aShares) {
 		clTestGame.mStartToMenu();
 		clResult.pResults.Clear();
 		new GameObject("Caller").AddComponent<clResult>();
 		int lID = Menu.pPopupManager.RequestPopupOK(aType, "Title", "Text", "OK", "NTF_TEST_RESULT");
 		Assert.IsType(aClass, Menu.pPopupManager.GetPopupInstanceByID(lID));
 		clStart.mRun(30);
+		for (int i = 0; i < aShares.Length; i += 2) {
+			StringWriter lOut = new StringWriter();
+			TextWriter lConsole = Console.Out;
+			Console.SetOut(lOut);
+			try { clTestGame.mTap(mPopupButton(lID, aShares[i])); } finally { Console.SetOut(lConsole); }
+			Assert.Equal(aShares[i + 1], lOut.ToString().Trim());
+		}
 		for (int i = 0; i < aPresses; i++) {
 			Assert.Empty(clResult.pResults);
 			clTestGame.mTap(mPopupButton(lID));
