@@ -1,7 +1,8 @@
 // Stand-in for the Sdkbox IAP billing plug-in (namespace Sdkbox), written from its caller in
 // src/clIAPManager.cs. It always answers unpaid; only a test's own call (pTestPays, mTestAddOwned)
-// makes it pay or restore. Answers come at the end of the next frame, by calling the callback
-// methods by name on the other components of the IAP's GameObject, as Unity's inspector events would.
+// makes it pay or restore. Answers come a second later, at the end of a frame, by calling the
+// callback methods by name on the other components of the IAP's GameObject, as Unity's inspector
+// events would.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -25,9 +26,12 @@ namespace Sdkbox
 
 		readonly List<stAnswer> pAnswers = new List<stAnswer>();
 
+		/// <summary>Seconds from a request to its answer, as a store takes to answer.</summary>
+		const float cANSWER_DELAY = 1f;
+
 		struct stAnswer
 		{
-			public int pFrame;
+			public float pTime;
 			public string pMethod;
 			public object[] pArgs;
 		}
@@ -79,15 +83,14 @@ namespace Sdkbox
 
 		void mAnswer(string aMethod, params object[] aArgs)
 		{
-			pAnswers.Add(new stAnswer { pFrame = Engine.frameCount, pMethod = aMethod, pArgs = aArgs });
+			pAnswers.Add(new stAnswer { pTime = Time.realtimeSinceStartup + cANSWER_DELAY, pMethod = aMethod, pArgs = aArgs });
 		}
 
 		void LateUpdate()
 		{
-			// Answers asked for in this frame wait for the end of the next one, after the caller's
-			// own Update of that frame, as a store answers after its caller has shown its wait.
-			List<stAnswer> lAnswers = pAnswers.FindAll(a => a.pFrame < Engine.frameCount);
-			pAnswers.RemoveAll(a => a.pFrame < Engine.frameCount);
+			// The caller has shown its wait long before; a paused game's clock still runs here.
+			List<stAnswer> lAnswers = pAnswers.FindAll(a => a.pTime <= Time.realtimeSinceStartup);
+			pAnswers.RemoveAll(a => a.pTime <= Time.realtimeSinceStartup);
 			foreach (stAnswer lAnswer in lAnswers) mDeliver(lAnswer.pMethod, lAnswer.pArgs);
 		}
 

@@ -10,18 +10,30 @@ public class StoreTests {
 	static clPopupManager Popups { get { return clGameRefs.pMenuManager.pScript.pPopupManager; } }
 
 	[Fact]
-	public void BuyingNoAdsUnpaidShowsTheStoreWaitThenReportsTheFailure() {
-		clTestGame.mStartToMenu();
+	public void BuyingNoAdsUnpaidShowsTheStoreWaitThenReportsTheFailureAndBackClosesTheWaitOnly() {
+		clTestGame.mStartToMenu(null, RuntimePlatform.Android, DeviceType.Handheld);
 		int lResult = 0;
 		clGameRefs.pIAPManager.mPurchaseProduct("noads", r => lResult = r);
 		clStart.mRun(1);
 		clPopupNoButtons lWait = Assert.IsType<clPopupNoButtons>(Popups.GetPopupInstanceByID(1));
 		Assert.Equal("Please wait", lWait.caption.text);
 		Assert.Equal("Connecting to the store...", lWait.message.text);
-		Assert.True(clStart.mRunUntil(() => lResult != 0, 1f));
+		Assert.True(clStart.mRunUntil(() => lResult != 0, 2f));
 		Assert.Equal(clIAPManager.cRESULT_FAILED, lResult);
 		clStart.mRun(2);
 		Assert.Null(Popups.GetPopupInstanceByID(1));
+
+		// Back closes the wait; the store's answer still reaches the caller.
+		lResult = 0;
+		clGameRefs.pIAPManager.mPurchaseProduct("noads", r => lResult = r);
+		clStart.mRun(2);
+		Assert.IsType<clPopupNoButtons>(Popups.GetPopupInstanceByID(2));
+		Input.HoldKey(KeyCode.Escape, 0.05f);
+		clStart.mRun(3);
+		Assert.Null(Popups.GetPopupInstanceByID(2));
+		Assert.Equal(0, lResult);
+		Assert.True(clStart.mRunUntil(() => lResult != 0, 2f));
+		Assert.Equal(clIAPManager.cRESULT_FAILED, lResult);
 		Assert.False(clGameRefs.pProfileManager.mGetNoAds());
 		Assert.Null(Engine.lastException);
 	}
@@ -34,7 +46,7 @@ public class StoreTests {
 			Sdkbox.IAP.pTestPays = true;
 			int lResult = 0;
 			clGameRefs.pIAPManager.mPurchaseProduct("noads", r => lResult = r);
-			Assert.True(clStart.mRunUntil(() => lResult != 0, 1f));
+			Assert.True(clStart.mRunUntil(() => lResult != 0, 2f));
 			Assert.Equal(clIAPManager.cRESULT_OK, lResult);
 			Assert.False(Appodeal.pBannerShown);
 			Assert.True(clGameRefs.pProfileManager.mGetNoAds());
@@ -54,14 +66,14 @@ public class StoreTests {
 		clTestGame.mStartToMenu();
 		int lResult = 0;
 		clGameRefs.pIAPManager.mRestoreTransactions(r => lResult = r);
-		Assert.True(clStart.mRunUntil(() => lResult != 0, 1f));
+		Assert.True(clStart.mRunUntil(() => lResult != 0, 2f));
 		Assert.Equal(clIAPManager.cRESULT_FAILED, lResult);
 		Assert.False(clGameRefs.pProfileManager.mGetNoAds());
 
 		Sdkbox.IAP.mTestAddOwned("noads");
 		lResult = 0;
 		clGameRefs.pIAPManager.mRestoreTransactions(r => lResult = r);
-		Assert.True(clStart.mRunUntil(() => lResult != 0, 1f));
+		Assert.True(clStart.mRunUntil(() => lResult != 0, 2f));
 		Assert.Equal(clIAPManager.cRESULT_OK, lResult);
 		Assert.True(clGameRefs.pProfileManager.mGetNoAds());
 		Assert.Null(Engine.lastException);
