@@ -71,17 +71,11 @@ public class MenuTests {
 
 	[Fact]
 	public void LeaderboardOnAndroidAsksForSignInAndPostsNoScoreWhileSignedOut() {
-		StringWriter lOut = new StringWriter();
-		TextWriter lConsole = Console.Out;
-		Console.SetOut(lOut);
-		try {
+		string lLog = clTestGame.mConsoleOf(() => {
 			clTestGame.mStartToMenu(null, RuntimePlatform.Android, DeviceType.Handheld);
 			clTestGame.mTap(clTestGame.mMenuObject("MainPivot/BtGameCenter"));
 			clGameRefs.pGameManager.mGameCenterPostScore();
-		} finally {
-			Console.SetOut(lConsole);
-		}
-		string lLog = lOut.ToString();
+		});
 		// One sign-in at load and one for the leaderboard; neither opens the board or posts.
 		Assert.Equal(2, lLog.Split("PlayGamesPlatform: not signed in").Length - 1);
 		Assert.DoesNotContain("show leaderboard", lLog);
@@ -143,13 +137,8 @@ public class MenuTests {
 		int lID = Menu.pPopupManager.RequestPopupOK(aType, "Title", "Text", "OK", "NTF_TEST_RESULT");
 		Assert.IsType(aClass, Menu.pPopupManager.GetPopupInstanceByID(lID));
 		clStart.mRun(30);
-		for (int i = 0; i < aShares.Length; i += 2) {
-			StringWriter lOut = new StringWriter();
-			TextWriter lConsole = Console.Out;
-			Console.SetOut(lOut);
-			try { clTestGame.mTap(mPopupButton(lID, aShares[i])); } finally { Console.SetOut(lConsole); }
-			Assert.Equal(aShares[i + 1], lOut.ToString().Trim());
-		}
+		for (int i = 0; i < aShares.Length; i += 2)
+			Assert.Equal(aShares[i + 1], clTestGame.mConsoleOf(() => clTestGame.mTap(mPopupButton(lID, aShares[i]))).Trim());
 		for (int i = 0; i < aPresses; i++) {
 			Assert.Empty(clResult.pResults);
 			clTestGame.mTap(mPopupButton(lID));

@@ -47,6 +47,21 @@ public static class clTestGame {
 	}
 
 	/// <summary>
+	/// What aAction prints on the console.
+	/// </summary>
+	public static string mConsoleOf(Action aAction) {
+		StringWriter lOut = new StringWriter();
+		TextWriter lConsole = Console.Out;
+		Console.SetOut(lOut);
+		try {
+			aAction();
+		} finally {
+			Console.SetOut(lConsole);
+		}
+		return lOut.ToString();
+	}
+
+	/// <summary>
 	/// An object of the sub-menu on show, by its path inside it.
 	/// </summary>
 	public static GameObject mMenuObject(string aPath) {
