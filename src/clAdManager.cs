@@ -212,8 +212,9 @@ public class clAdManager : MonoBehaviour, IBannerAdListener, IInterstitialAdList
 		clNotificationCenter.PostNotification(this,"NTF_VIDEO_REWARD_SHOWN");
 	}
 	/// <summary>
-	/// Finished may arrive before Closed; status set by onRewardedVideoFinished decides complete,
-	/// so an incomplete notice is only posted when neither source reports a finish.
+	/// Finished may arrive before or after Closed; either a finished close or the status set by
+	/// onRewardedVideoFinished decides complete, so an incomplete notice is only posted when
+	/// neither source reports a finish.
 	/// </summary>
 	public void onRewardedVideoClosed(bool finished)
 	{ 
@@ -226,7 +227,7 @@ public class clAdManager : MonoBehaviour, IBannerAdListener, IInterstitialAdList
 				clNotificationCenter.PostNotification(this,"NTF_VIDEO_REWARD_INCOMPLETE");
 			}
 		}
-		if(pVideoRewardStatus == enVideoRewardStatus.Finished)
+		if(finished || pVideoRewardStatus == enVideoRewardStatus.Finished)
 		{
 			clNotificationCenter.PostNotification(this,"NTF_VIDEO_REWARD_COMPLETE");
 		}

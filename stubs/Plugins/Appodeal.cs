@@ -53,6 +53,8 @@ namespace AppodealAds.Unity.Api
 		public static bool pTestVideoFailsToLoad;
 		/// <summary>The next rewarded video is closed halfway: onRewardedVideoClosed(false), no finish. Used once.</summary>
 		public static bool pTestVideoClosedEarly;
+		/// <summary>The next rewarded video reports closed (finished) before finished. Used once.</summary>
+		public static bool pTestVideoClosedFirst;
 		/// <summary>True while a banner is shown.</summary>
 		public static bool pBannerShown { get; private set; }
 
@@ -82,6 +84,7 @@ namespace AppodealAds.Unity.Api
 			pTestNoRewardedVideo = false;
 			pTestVideoFailsToLoad = false;
 			pTestVideoClosedEarly = false;
+			pTestVideoClosedFirst = false;
 			pBannerShown = false;
 			pInitialized = false;
 			pLoaded = 0;
@@ -216,10 +219,13 @@ namespace AppodealAds.Unity.Api
 				else if (pVideoTime >= cVIDEO_LENGTH)
 				{
 					pVideo = enVideo.None;
+					bool lClosedFirst = pTestVideoClosedFirst;
+					pTestVideoClosedFirst = false;
 					if (lListener != null)
 					{
+						if (lClosedFirst) lListener.onRewardedVideoClosed(true);
 						lListener.onRewardedVideoFinished(1, "reward");
-						lListener.onRewardedVideoClosed(true);
+						if (!lClosedFirst) lListener.onRewardedVideoClosed(true);
 					}
 				}
 			}

@@ -168,11 +168,15 @@ public class EndTests {
 		Assert.Null(Engine.lastException);
 	}
 
-	[Fact]
-	public void DealVideoGivesBonusAmmoForTheNextRun() {
+	/// <summary>The ad service may report the video closed before it reports it finished.</summary>
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void DealVideoGivesBonusAmmoForTheNextRun(bool aClosedFirst) {
 		clTestGame.mStartToMenu();
 		mPlay();
 		mDie(0);
+		Appodeal.pTestVideoClosedFirst = aClosedFirst;
 		clTestGame.mTap(clTestGame.mMenuObject("MainPivot/DealPivot/BtDeal"));
 		Assert.True(clStart.mRunUntil(() => GameObject.FindObjectOfType<clPopupOk>() != null, 5f), "no reward popup");
 		int lProduct = clDeal.instance.deals[clDeal.lastDealIndex].productID;
