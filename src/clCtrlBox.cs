@@ -320,6 +320,7 @@ public class clCtrlBox : MonoBehaviour
                         // control. It appears only after the fade-in has finished.
                         pTutorial.pButton.pTransform.localPosition = new Vector3(0, pControls[0].pTransform.localPosition.y, 0);
                         pTutorial.pButton.pTransform.gameObject.SetActive(true);
+                        mSetTutorialCollisionRectangle();
                         pTutorial.pTime = 0;
                         pTutorial.pCtrl = enTutorialCtrl.Idle;
                     }
@@ -333,11 +334,12 @@ public class clCtrlBox : MonoBehaviour
                     {
                         case enControlType.Touch:
                             {
-                                // Any touch anywhere on the screen counts here, because
-                                // pButton.pRect is not tested. The press is taken on release.
+                                // Only a touch inside pButton.pRect counts. The press is taken on
+                                // release.
                                 for (int i = 0; i < Input.touchCount; i++)
                                 {
                                     Touch tTouch = Input.GetTouch(i);
+                                    if (!clGeoFunctions.mPointInRect(tTouch.position, pTutorial.pButton.pRect)) continue;
 
                                     if (tTouch.phase == TouchPhase.Began)
                                     {
@@ -666,13 +668,12 @@ public class clCtrlBox : MonoBehaviour
         return tPress;
     }
     /// <summary>
-    /// Touch and keyboard give opposite meanings. For touch the result is false when a touch ends
-    /// inside the rectangle and true otherwise. For the keyboard the result is GetKeyUp itself.
-    /// While disabled it is true.
+    /// True only on the frame a touch ends inside the control's rectangle, or the mapped key goes
+    /// up. Always false while disabled.
     /// </summary>
     public bool mIsControlUp(enControlButton aID)
     {
-        bool tButtonUp = true;
+        bool tButtonUp = false;
         if (!pEnabled) return tButtonUp;
 
         switch (pType)
@@ -691,7 +692,7 @@ public class clCtrlBox : MonoBehaviour
                                     {
                                         if (clGeoFunctions.mPointInRect(tTouch.position, pControls[0].pRect))
                                         {
-                                            tButtonUp = false;
+                                            tButtonUp = true;
                                             return tButtonUp;
                                         }
                                     }
@@ -700,7 +701,7 @@ public class clCtrlBox : MonoBehaviour
                                     {
                                         if (clGeoFunctions.mPointInRect(tTouch.position, pControls[1].pRect))
                                         {
-                                            tButtonUp = false;
+                                            tButtonUp = true;
                                             return tButtonUp;
                                         }
                                     }
@@ -709,7 +710,7 @@ public class clCtrlBox : MonoBehaviour
                                     {
                                         if (clGeoFunctions.mPointInRect(tTouch.position, pControls[3].pRect))
                                         {
-                                            tButtonUp = false;
+                                            tButtonUp = true;
                                             return tButtonUp;
                                         }
                                     }
@@ -718,7 +719,7 @@ public class clCtrlBox : MonoBehaviour
                                     {
                                         if (clGeoFunctions.mPointInRect(tTouch.position, pControls[2].pRect))
                                         {
-                                            tButtonUp = false;
+                                            tButtonUp = true;
                                             return tButtonUp;
                                         }
                                     }

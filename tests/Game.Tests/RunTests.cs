@@ -139,8 +139,8 @@ public class RunTests {
 		clTestGame.mStartToMenu(aDevice: DeviceType.Handheld);
 		mTapPlay();
 		Assert.True(clStart.mRunUntil(() => mCtrlBox().pTutorial.pButton.pTransform.gameObject.activeSelf, 10f));
-		// Any touch dismisses the tutorial.
-		mTapAt(new Vector2(640, 500));
+		// A touch on the button, under the middle of the screen, dismisses the tutorial.
+		mTapAt(new Vector2(640, 153.6f));
 		Assert.True(clStart.mRunUntil(() => mCtrlBox().pEnabled, 2f));
 		Assert.True(clStart.mRunUntil(() => !clGameData.pFloor.pElevator, 4f));
 
@@ -160,7 +160,14 @@ public class RunTests {
 		Assert.Equal(0f, lPlayer.transform.position.x);
 		Assert.Null(mActiveProjectile());
 
-		mTapAt(new Vector2(332.8f, 153.6f), 20);
+		// The release inside Right reads as its up on that frame only, and as no other's.
+		Input.Tap(332.8f, 153.6f);
+		clStart.mRun(1);
+		Assert.False(mCtrlBox().mIsControlUp(clCtrlBox.enControlButton.Right));
+		clStart.mRun(1);
+		Assert.True(mCtrlBox().mIsControlUp(clCtrlBox.enControlButton.Right));
+		Assert.False(mCtrlBox().mIsControlUp(clCtrlBox.enControlButton.Left));
+		clStart.mRun(18);
 		Assert.True(lPlayer.transform.position.x > 0f);
 		mTapAt(new Vector2(192, 153.6f), 20);
 		Assert.Equal(-1f, lPlayer.transform.localScale.x);
