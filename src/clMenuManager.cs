@@ -155,9 +155,8 @@ public class clMenuManager : MonoBehaviour
 				break;
 
 			case STATE.TRANSITION_IN:
-				// The requested index becomes active one frame after the prefab is instantiated.
-				activeSubMenuIndex = requestedMenuIndexBuffer;
-				requestedMenuIndexBuffer = SUB_IDX_NONE;
+				// The requested index became active when the prefab was instantiated, so a request
+				// made since then stays buffered for IDLE.
 				pCurrentState = STATE.IDLE;
 				break;
 				
@@ -170,7 +169,7 @@ public class clMenuManager : MonoBehaviour
 					previousSubMenuIndex = activeSubMenuIndex;
 					activeSubMenuIndex = SUB_IDX_NONE;
 					// Delayed destroy gives the old menu time to finish springing out.
-					DestroyObject(pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY);
+					if (pSubMenu != null) DestroyObject(pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY);
 					pSubMenu = null;
 
 					pCurrentState = STATE.OFFLINE;
@@ -178,13 +177,14 @@ public class clMenuManager : MonoBehaviour
 				else {
 					previousSubMenuIndex = activeSubMenuIndex;
 					// The old menu is destroyed on a delay, so for a while it coexists with the
-					// new one.
-					DestroyObject(pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY);
+					// new one. A retry after a failed load finds it already gone.
+					if (pSubMenu != null) DestroyObject(pSubMenu.gameObject, TIME_TO_DELETE_OLD_SUB_MENU_DELAY);
 					pSubMenu = null;
 
 					//Instantiate new and transition in:
 					string pfbPath = cPREFAB_SUB_MENUS_PATH + pSubMenus[requestedMenuIndexBuffer];
-					GameObject go = Instantiate(Resources.Load(pfbPath)) as GameObject;
+					Object pfb = Resources.Load(pfbPath);
+					GameObject go = (pfb != null) ? Instantiate(pfb) as GameObject : null;
 					if (go != null) {
 						pSubMenu = go.GetComponent<clSubMenu>();
 						if (pSubMenu == null) {
@@ -204,6 +204,8 @@ public class clMenuManager : MonoBehaviour
 						return;
 					}
 
+					activeSubMenuIndex = requestedMenuIndexBuffer;
+					requestedMenuIndexBuffer = SUB_IDX_NONE;
 					pCurrentState = STATE.TRANSITION_IN;
 				} 
 				break;
@@ -241,7 +243,8 @@ public class clMenuManager : MonoBehaviour
 						if( activeSubMenuIndex == SUB_IDX_NONE)
 						{
 							string pfbPath = cPREFAB_SUB_MENUS_PATH + pSubMenus[requestedMenuIndexBuffer];
-							GameObject go = Instantiate(Resources.Load(pfbPath)) as GameObject;
+							Object pfb = Resources.Load(pfbPath);
+							GameObject go = (pfb != null) ? Instantiate(pfb) as GameObject : null;
 							if (go != null) {
 								pSubMenu = go.GetComponent<clSubMenu>();
 								go.transform.parent = this.gameObject.transform;
@@ -257,6 +260,8 @@ public class clMenuManager : MonoBehaviour
 							else {
 								Debug.Log("Unable to retrieve subMenu component from subMenu prefab: " + go.name);
 							}
+							activeSubMenuIndex = requestedMenuIndexBuffer;
+							requestedMenuIndexBuffer = SUB_IDX_NONE;
 							pCurrentState = STATE.TRANSITION_IN;
 						}
 						else

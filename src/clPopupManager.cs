@@ -138,7 +138,8 @@ public class clPopupManager : MonoBehaviour
 		string strLocalPath = cPREFAB_POPUP_PATH + pPopupDefinitions[typeID];
 		// An empty or wrong definition name makes Resources.Load return null, which ends here as a
 		// null GameObject.
-		GameObject popupGameObject = Instantiate(Resources.Load(strLocalPath)) as GameObject;
+		UnityEngine.Object popupPrefab = Resources.Load(strLocalPath);
+		GameObject popupGameObject = (popupPrefab != null) ? Instantiate(popupPrefab) as GameObject : null;
 		
 		if (popupGameObject == null)
 		{
@@ -161,11 +162,11 @@ public class clPopupManager : MonoBehaviour
 		
 		//get script instance reference
 		popupScript = popupGameObject.GetComponent<clPopup>();
-		// On this path the instance is already created and parented but is never added to the list
-		// or destroyed.
+		// On this path the instance is already created and parented, so it is destroyed here.
 		if (popupScript == null)
 		{
 			Debug.Log("ERROR: Unable to get popup component out of prefab instance: " + popupGameObject);
+			Destroy(popupGameObject);
 			return false;
 		}
 

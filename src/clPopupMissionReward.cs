@@ -37,13 +37,18 @@ public class clPopupMissionReward : clPopup
 
 		
 		// Subscribed before SetButtonANotification runs again on later presses; Update
-		// unsubscribes once buttonRestoreFlag is set.
+		// unsubscribes once buttonRestoreFlag is set, WillCleanup if the popup goes first.
 		clNotificationCenter.AddObserver(this, "NTF_NEXT_MISSION_HIJACK");
 		LoadNextMission();
 		
 		
 	}
 	
+	public override void WillCleanup()
+	{
+		clNotificationCenter.RemoveObserver(this, "NTF_NEXT_MISSION_HIJACK");
+	}
+
 	public override void SetCaption(string captionString)
 	{
 	}
