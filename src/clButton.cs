@@ -182,6 +182,9 @@ public class clButton : MonoBehaviour
 						}
 						else mSetInputControl(enControlState.Null);
 					}
+
+					// A touch the system cancels resets with no event.
+					if (wTouch.phase == TouchPhase.Canceled) mSetInputControl(enControlState.Null);
 				}
 				break;
 			}
@@ -194,6 +197,9 @@ public class clButton : MonoBehaviour
 		
 		// clGameRefs.pMenuCamera must be assigned before this Awake runs.
 		pCamera = clGameRefs.pMenuCamera.pScript.pCamera;
+
+		// Enabled here, not in Start, so an owner's mEnabled(false) before the first frame holds.
+		pEnabled = true;
 	}
 	
 	void Start()
@@ -201,7 +207,5 @@ public class clButton : MonoBehaviour
 		// The type is chosen once: desktop uses the mouse, every other device uses touch.
 		pControl.pType = (SystemInfo.deviceType == DeviceType.Desktop) ? enControlType.Mouse : enControlType.Touch;
 		pControl.pState = enControlState.Null;
-
-		pEnabled = true;
 	}
 }
