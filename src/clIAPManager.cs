@@ -58,7 +58,8 @@ public class clIAPManager : MonoBehaviour
 
 	private void mInitiate()
 	{
-		// An Sdkbox.IAP must exist in the scene by Start. Otherwise store calls are skipped.
+		// An Sdkbox.IAP must exist in the scene by Start. Otherwise store calls are skipped and a
+		// transaction fails at once.
 		_iap = GameObject.FindObjectOfType<Sdkbox.IAP>();
 		
 		if (_iap == null)
@@ -89,6 +90,8 @@ public class clIAPManager : MonoBehaviour
 				Debug.Log("About to purchase " + aProduct);
 				_iap.purchase(aProduct);
 			}
+			// With no store in the scene the transaction fails at once, so no wait is left open.
+			else onFailure(null, "No IAP instance");
 		}
 	}
 
@@ -102,6 +105,7 @@ public class clIAPManager : MonoBehaviour
 			Debug.Log("About to restore");
 			_iap.restore();
 		}
+		else onRestoreComplete("No IAP instance");
 	}
 
 	/// <summary>

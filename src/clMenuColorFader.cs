@@ -97,7 +97,7 @@ public class clMenuColorFader : MonoBehaviour
 				{
 					textObject.color = fadedOutColor;
 				}
-				previousState = STATE.STATE_FADE_IN;
+				previousState = STATE.STATE_FADE_OUT;
 				break;
 
 			case STATE.STATE_FADE_OUT:
@@ -109,7 +109,7 @@ public class clMenuColorFader : MonoBehaviour
 				{
 					textObject.color = fadedInColor;
 				}
-				previousState = STATE.STATE_FADE_OUT;
+				previousState = STATE.STATE_FADE_IN;
 				break;		
 		}
 	}

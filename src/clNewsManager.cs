@@ -105,7 +105,8 @@ public class clNewsManager : MonoBehaviour {
 	private bool mLoadData() {
 		bool res = false;
 		try {
-			var fileStream = new FileStream(pDataPath, FileMode.Open);
+			// Disposed when the try block is left, so a read that throws does not leave it open.
+			using var fileStream = new FileStream(pDataPath, FileMode.Open);
 			var binaryReader = new BinaryReader(fileStream);
 			if (binaryReader != null) {
 				// Fields must be read in the order mSaveData writes them. Version 1 files lack
@@ -178,11 +179,11 @@ public class clNewsManager : MonoBehaviour {
 
 	private void mResolver() {
 		try {
-			var fileStream = new FileStream(pImagePath, FileMode.Open);
+			using var fileStream = new FileStream(pImagePath, FileMode.Open);
 			var binaryReader = new BinaryReader(fileStream);
 			if (binaryReader != null) {
 				// Two BinaryReader strings start 130 bytes before the end of the image. A shorter
-				// file throws and is caught.
+				// file throws and is caught, and the stream is disposed.
 				binaryReader.BaseStream.Position = fileStream.Length - 130;
 				pData.pItunesURL = binaryReader.ReadString().Trim();
 				pData.pGoogleURL = binaryReader.ReadString().Trim();

@@ -446,9 +446,8 @@ public class clSubGameOver : clSubMenu
 						scaler.SetScaledOut();
 					}
 				}
-				// Writes without the " x" suffix, so the tokens field differs from its count-up
-				// format after a skip.
-				pDataValues[i].text = clAuxFunctions.mFormatValue(dataTargetValues[i]);
+				// The tokens field keeps the " x" suffix of its count-up format after a skip.
+				pDataValues[i].text = clAuxFunctions.mFormatValue(dataTargetValues[i]) + ((i == DV_TOTAL_STARS) ? " x" : "");
 			}
 		}
 	}
