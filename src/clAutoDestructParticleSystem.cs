@@ -129,7 +129,7 @@ public class clAutoDestructParticleSystem : MonoBehaviour
 	    for(int i = 0; i < particles.Length; ++i)
     	{
             particles[i].Init();
-            if(overrideLayer)
+            if(overrideLayer && particles[i].particleSystem)
             particles[i].particleSystem.GetComponent<Renderer>().sortingLayerName = sortingLayerName;
     	}
     }

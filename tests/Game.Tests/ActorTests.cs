@@ -91,6 +91,18 @@ public class ActorTests {
 		Assert.NotNull(lEffect);
 		clStart.mRun(90);
 		Assert.True(lEffect == null);
+		// So is one that sets its systems' layer and has an entry with no system.
+		GameObject lLayered = new GameObject("Layered");
+		lLayered.SetActive(false);
+		clAutoDestructParticleSystem lParticles = lLayered.AddComponent<clAutoDestructParticleSystem>();
+		lParticles.overrideLayer = true;
+		lParticles.sortingLayerName = "Effects";
+		lParticles.particles = new[] { new clParticleData(), new clParticleData { particleSystem = lLayered.AddComponent<ParticleSystem>(), autoDestruct = true } };
+		lLayered.AddComponent<Renderer>();
+		lLayered.SetActive(true);
+		Assert.Equal("Effects", lLayered.GetComponent<Renderer>().sortingLayerName);
+		clStart.mRun(90);
+		Assert.True(lLayered == null);
 		Assert.Null(Engine.lastException);
 	}
 
