@@ -329,7 +329,9 @@ public class clEndFriendly : MonoBehaviour
 	
 	public void mSetRun()
 	{
-		// Skips the idle wait but does not record the start point or enable steps.
+		// Skips the idle wait; records the start point and enables steps as mIdle does.
+		pSource = pTransform.position;
+		mSetStepsFadeIn();
 		pPrgCtrl = enPrgCtrl.Run;
 	}
 	

@@ -217,6 +217,13 @@ public class EndTests {
 		Assert.True(clStart.mRunUntil(() => clGameRefs.pEndRoom != null && clGameRefs.pEndRoom.pScript != null, 10f), "no end room");
 		GameObject lRoom = clGameRefs.pEndRoom.pObject;
 		Assert.Equal(5000, clGameRefs.pProfileManager.mGetScoreBest());
+		// The ally told to run before its idle wait is over still comes back to where it started.
+		clEndFriendly lFriendly = lRoom.transform.Find("Friendly").GetComponent<clEndFriendly>();
+		Vector3 lStart = lFriendly.transform.position;
+		clStart.mRun(2);
+		lFriendly.mSetRun();
+		Assert.True(clStart.mRunUntil(() => Vector3.Distance(lFriendly.transform.position, lStart) > 2f, 3f));
+		Assert.True(clStart.mRunUntil(() => Vector3.Distance(lFriendly.transform.position, lStart) <= 1f, 12f), "the ally did not run back to its start");
 		Assert.True(clStart.mRunUntil(() => lRoom == null && clTestGame.mMenuIdle(), 40f), "no main menu after the end room");
 		Assert.IsType<clSubMain>(clGameRefs.pMenuManager.pScript.pSubMenu);
 		Assert.Null(Engine.lastException);
