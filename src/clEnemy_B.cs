@@ -399,7 +399,7 @@ public class clEnemy_B : clEnemy
 					//
 				} else if( lProximity ) {
 					//
-					pWeapon.pCollider.enabled			= true;
+					pWeapon.pCollider.enabled			= false;
 					pWeapon.pTransform.localRotation	= Quaternion.Euler( 0f, 90f, -90f );
 					//
 					pAnimator.Play( cANIM_STATE_ATTACK );

@@ -196,6 +196,26 @@ public class ActorTests {
 	[Fact]
 	public void AnEnemyThatReachesThePlayerKillsHim() {
 		mStartRun();
+		// A still body on the player's layer in a blade's reach: the blade is live only from 20% to
+		// 30% of each swing, the swings after the first too.
+		GameObject lStill = new GameObject("Still");
+		lStill.layer = LayerMask.NameToLayer("Player");
+		lStill.AddComponent<BoxCollider>();
+		lStill.transform.position = new Vector3(4f, 1f, 0f);
+		GameObject lBlader = mSpawn(6, 1, 8f, clMonoBase.enDirection.Left);
+		Animator lSwing = lBlader.transform.Find("Mesh").GetComponent<Animator>();
+		BoxCollider lBlade = lBlader.transform.Find("WeaponHit").GetComponent<BoxCollider>();
+		int lLive = 0;
+		for (int i = 0; i < 90; i++) {
+			clStart.mRun(1);
+			AnimatorStateInfo lState = lSwing.GetCurrentAnimatorStateInfo(0);
+			if (!lBlade.enabled) continue;
+			lLive++;
+			Assert.True(lState.IsName("Base Layer.attack") && lState.normalizedTime >= 0.2f && lState.normalizedTime < 0.34f);
+		}
+		Assert.True(lLive >= 6);
+		lBlader.SetActive(false);
+		UnityEngine.Object.Destroy(lStill);
 		mSpawn(6, 1, -4f, clMonoBase.enDirection.Right);
 		Assert.True(clStart.mRunUntil(() => clGameData.pPlayer.pDead, 5f));
 		Assert.Equal("GameOver", mField(clGameRefs.pEngine.pScript, "pPrgCtrl").ToString());
