@@ -274,9 +274,9 @@ public class clEnemy_E : clEnemy {
 
                 pWeapon.pTransform.gameObject.SetActive(false);
 
-                if(pDirection == enDirection.Left) {
+                if(pCharacter.pTransform.localPosition.x > 0.0f) {
                     // With the weapon gone, the collider moves over the character, which sits 0.75
-                    // opposite the weapon side.
+                    // opposite the weapon side, where mDefaults put it, whichever way it now faces.
                     pCollider.center = new Vector3(0.75f, pCollider.center.y, pCollider.center.z);
                 } else {
                     pCollider.center = new Vector3(-0.75f, pCollider.center.y, pCollider.center.z);

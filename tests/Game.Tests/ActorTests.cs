@@ -139,6 +139,13 @@ public class ActorTests {
 		Assert.False(lBody.enabled);
 		Assert.Equal(1500, clGameData.pProperties.pScore);
 		Assert.Equal(lEnemies - 1, clGameData.pFloor.pEnemies);
+		// One that turns round at the view's edge and then loses its weapon is hit where its
+		// character is.
+		lEnemy = mSpawn(6, 4, 8.5f, clMonoBase.enDirection.Right);
+		lBody = lEnemy.GetComponent<BoxCollider>();
+		clStart.mRun(70);
+		for (int i = 0; i < 34; i++) mShoot(0, lBody);
+		Assert.Equal(lEnemy.transform.Find("Character").position.x, lBody.transform.TransformPoint(lBody.center).x, 2);
 		Assert.Null(Engine.lastException);
 	}
 
