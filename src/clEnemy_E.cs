@@ -285,8 +285,11 @@ public class clEnemy_E : clEnemy {
                 pCharacter.pAnimator.CrossFade(cANIM_STATE_IDLE, 0.25f);
 
                 // Stop the loop only when the last pusher loses its weapon. Any extra decrement
-                // would drive the count below zero, and then the sound would never stop.
-                pSoundShare.pCount--;
+                // would drive the count below zero, and then the sound would never stop; after the
+                // player's death the count was already zeroed, so only a pusher still pushing counts.
+                if(pPrgCtrl == enPrgCtrl.Push) {
+                    pSoundShare.pCount--;
+                }
 
                 if(pSoundShare.pCount == 0) {
                     clGameRefs.pSoundManager.mStopSound((int)clSoundManager.enSoundID.Move_Enemy);
@@ -296,8 +299,10 @@ public class clEnemy_E : clEnemy {
                     clGameRefs.pSoundManager.mPlaySound((int)clSoundManager.enSoundID.Death_Enemy);
                 }
 
-                // Refill energy so the unarmed character has its own full 100 to lose.
+                // Refill energy so the unarmed character has its own full 100 to lose; from now on
+                // hits count against the character, the pause before the run included.
                 pEnergy = cLIVE_ENERGY;
+                pStatus = enStatus.Character;
                 pPrgCtrl = enPrgCtrl.Defeat;
                 break;
 

@@ -140,12 +140,18 @@ public class ActorTests {
 		Assert.Equal(1500, clGameData.pProperties.pScore);
 		Assert.Equal(lEnemies - 1, clGameData.pFloor.pEnemies);
 		// One that turns round at the view's edge and then loses its weapon is hit where its
-		// character is.
+		// character is, and a blast in the pause after the loss kills it.
 		lEnemy = mSpawn(6, 4, 8.5f, clMonoBase.enDirection.Right);
 		lBody = lEnemy.GetComponent<BoxCollider>();
 		clStart.mRun(70);
 		for (int i = 0; i < 34; i++) mShoot(0, lBody);
 		Assert.Equal(lEnemy.transform.Find("Character").position.x, lBody.transform.TransformPoint(lBody.center).x, 2);
+		mShoot(3, lBody);
+		Assert.False(lBody.enabled);
+		Assert.Equal(3000, clGameData.pProperties.pScore);
+		// The next pusher's loop sound starts.
+		mSpawn(6, 4, 6f, clMonoBase.enDirection.Left);
+		Assert.True(clGameRefs.pSoundManager.mIsSoundPlaying((int)clSoundManager.enSoundID.Move_Enemy));
 		Assert.Null(Engine.lastException);
 	}
 
@@ -223,9 +229,15 @@ public class ActorTests {
 		Assert.True(lLive >= 6);
 		lBlader.SetActive(false);
 		UnityEngine.Object.Destroy(lStill);
+		GameObject lPusher = mSpawn(6, 4, 6f, clMonoBase.enDirection.Left);
 		mSpawn(6, 1, -4f, clMonoBase.enDirection.Right);
 		Assert.True(clStart.mRunUntil(() => clGameData.pPlayer.pDead, 5f));
 		Assert.Equal("GameOver", mField(clGameRefs.pEngine.pScript, "pPrgCtrl").ToString());
+		// A pusher out at the death that the helper then breaks leaves the next pusher's loop sound.
+		mSpawn(4, 0, -12f, clMonoBase.enDirection.Right);
+		Assert.True(clStart.mRunUntil(() => !lPusher.transform.Find("Weapon").gameObject.activeSelf, 5f));
+		mSpawn(6, 4, 6f, clMonoBase.enDirection.Left);
+		Assert.True(clGameRefs.pSoundManager.mIsSoundPlaying((int)clSoundManager.enSoundID.Move_Enemy));
 		Assert.Null(Engine.lastException);
 	}
 
