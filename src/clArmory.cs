@@ -56,13 +56,10 @@ public class clArmory : MonoBehaviour
     //Use this for initialization
     private void Awake()
     {
-        // Registered in Awake so other scripts can reach the armory from their Start.
+        // Registered, with its weapons made, in Awake so other scripts can reach the armory from
+        // their Start.
         clGameRefs.pArmory = this;
-    }
 
-    // Use this for initialization
-    private void Start()
-    {
         pWeapon = new stWeapon[cWEAPON_COUNT];
 
         for (int aWeaponID = 0; aWeaponID < cWEAPON_COUNT; aWeaponID++)
