@@ -398,14 +398,17 @@ public class clAssetManager : MonoBehaviour
 
     /// <summary>
     /// Moves every object back under its type's folder and deactivates it. Debug.Break only pauses
-    /// the editor, so execution continues past it.
+    /// the editor; an object destroyed elsewhere is then skipped.
     /// </summary>
     private void        mDisableAssetList( ref List < stAsset > aList, int aType )
     {
         for( int lIdx = 0; lIdx < aList.Count; lIdx++ )
         {
             if( aList [ lIdx ].pGameObject == null )
+            {
                 Debug.Break();
+                continue;
+            }
 
             aList [ lIdx ].pTransform.parent    = clGameRefs.pPlayfield.mGetParentFolder( aType );
             aList [ lIdx ].pGameObject.SetActive( false );
