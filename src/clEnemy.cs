@@ -154,8 +154,10 @@ public class clEnemy : clMonoBase
     /// </summary>
     protected void mChangeParticleParent(string aParticle)
     {
-        foreach (Transform child in pParticles)
+        // Backwards by index, so moving a child out does not skip the next one.
+        for (int lIdx = pParticles.childCount - 1; lIdx >= 0; lIdx--)
         {
+            Transform child = pParticles.GetChild(lIdx);
             if (string.CompareOrdinal(child.name, aParticle) == 0)
             {
                 child.gameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clPlayfield.enParent.Particles);

@@ -59,8 +59,10 @@ public class clProp : clMonoBase
     /// </summary>
     protected void mChangeParticleParent(string aParticle)
     {
-        foreach (Transform CHILD in pParticles)
+        // Backwards by index, so moving a child out does not skip the next one.
+        for (int lIdx = pParticles.childCount - 1; lIdx >= 0; lIdx--)
         {
+            Transform CHILD = pParticles.GetChild(lIdx);
             if (string.CompareOrdinal(CHILD.name, aParticle) == 0)
             {
                 CHILD.gameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);

@@ -214,6 +214,7 @@ namespace UnityEngine {
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 
 		public int childCount { get { return mChildren.Count; } }
+		public Transform GetChild(int index) { return mChildren[index]; }
 		public Transform Find(string n) {
 			Transform t = this;
 			foreach (string part in n.Split('/')) {
