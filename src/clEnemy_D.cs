@@ -84,11 +84,12 @@ public class clEnemy_D : clEnemy {
         pAction.pTime += Time.deltaTime;
 
         // The fork cycles through Null, Up, Idle, Down and back to Null. Up eases with SmoothStep
-        // over 0.1 s, and Down is linear over 0.25 s, between y 0.85 and 2.3.
+        // over 0.1 s, and Down is linear over 0.25 s, between y 0.85 and 2.3. Each phase hands the
+        // time past its end on to the next.
         switch (pAction.pCtrl) {
             case enActionCtrl.Null:
             if (pAction.pTime >= cDURATION_NULL) {
-                pAction.pTime = cDURATION_NULL - pAction.pTime;
+                pAction.pTime -= cDURATION_NULL;
                 pAction.pCtrl = enActionCtrl.Up;
             }
             break;
@@ -101,14 +102,14 @@ public class clEnemy_D : clEnemy {
             pFork.localPosition = new Vector3(pFork.localPosition.x, _parNewForkY, pFork.localPosition.z);
 
             if (_parValUp >= 1f) {
-                pAction.pTime = _parValUp - 1f;
+                pAction.pTime -= cDURATION_ACTION_UP;
                 pAction.pCtrl = enActionCtrl.Idle;
             }
             break;
 
             case enActionCtrl.Idle:
             if (pAction.pTime >= cDURATION_IDLE) {
-                pAction.pTime = cDURATION_IDLE - pAction.pTime;
+                pAction.pTime -= cDURATION_IDLE;
                 pAction.pCtrl = enActionCtrl.Down;
             }                            
             break;
@@ -121,7 +122,7 @@ public class clEnemy_D : clEnemy {
             pFork.localPosition = new Vector3(pFork.localPosition.x, _parNewForkY2, pFork.localPosition.z);
 
             if (_valDwn >= 1f) {
-                pAction.pTime = _valDwn - 1f;
+                pAction.pTime -= cDURATION_ACTION_DOWN;
                 pAction.pCtrl = enActionCtrl.Null;
             }
             break;
