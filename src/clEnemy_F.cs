@@ -89,7 +89,7 @@ public class clEnemy_F : clEnemy
         pSpeed = 0;
 
         // Animator    
-        pAnimator.Play(cANIM_STATE_WALK);
+        pAnimator.Play(cANIM_STATE_IDLE);
         pAnimator.speed = 1;
 
         // behavior
@@ -304,6 +304,7 @@ public class clEnemy_F : clEnemy
     void mDie()
     {
         pCollider.enabled = false;
+        pHandCollider.enabled = false;
         pShadow.gameObject.SetActive(false);
         clGameData.pFloor.pEnemies--;
 
@@ -325,6 +326,7 @@ public class clEnemy_F : clEnemy
         {
             pEnergy = 0;
             pCollider.enabled = false;
+            pHandCollider.enabled = false;
             pShadow.gameObject.SetActive(false);
 
             clGameRefs.pSoundManager.mPlaySound(2);
