@@ -33,8 +33,7 @@ public class clFriendly_A : clFriendly
     public BoxCollider pCollider;
 
     /// <summary>
-    /// Never reset in mDefaults, so on a reused instance the salute sound stays off after the first
-    /// save.
+    /// Reset in mDefaults, so a reused instance plays the salute sound on each save.
     /// </summary>
     private bool pSoundPlaySalute;
 
@@ -62,6 +61,7 @@ public class clFriendly_A : clFriendly
 
         // behavior
         pTime = 0;
+        pSoundPlaySalute = false;
        
         // activate
         pPrgCtrl = enPrgCtrl.Run;
