@@ -726,8 +726,8 @@ public class clPlayer : MonoBehaviour
 
     }
     /// <summary>
-    /// Resets ammunition to the starting amounts only, without armory bonuses, and shows the rifle
-    /// on the HUD without changing the current weapon ID.
+    /// Resets ammunition to the starting amounts only, without armory bonuses, and shows the
+    /// current weapon on the HUD with its ammunition.
     /// </summary>
     public void mResetWeapons()
     {
@@ -740,7 +740,7 @@ public class clPlayer : MonoBehaviour
             pWeapon[lID].pAmmo = cWEAPON_CFG[lID].pAmmo;
         }
 
-        clGameRefs.pHUD.mUpdateWeapon(cWEAPON_RIFFLE);
+        clGameRefs.pHUD.mUpdateWeapon(pWeaponID);
         clGameRefs.pHUD.mUpdateAmmo(pWeapon[pWeaponID].pAmmo);
     }
     #endregion
