@@ -49,8 +49,7 @@ public class clHazard_A : clHazard
         // Position
         pTransform.localPosition = new Vector3(aPosX, cOFFSET_POSITION_Y, 0);
         pTransform.localRotation = Quaternion.identity;
-        // The facing rotation is replaced on the next mMove by the z spin, which sets the whole
-        // local rotation.
+        // mMove keeps this facing rotation and adds the z spin to it.
         pMesh.localRotation = pDirection == enDirection.Right ? cFACING_RIGHT : cFACING_LEFT;
         pCollider.enabled = true;
         pShadow.gameObject.SetActive(true);
@@ -113,7 +112,7 @@ public class clHazard_A : clHazard
         // the object is alive.
         pRotation += cROTATION_SPEED * Time.deltaTime;
 
-        pMesh.localRotation = Quaternion.Euler(0, 0, pRotation);
+        pMesh.localRotation = (pDirection == enDirection.Right ? cFACING_RIGHT : cFACING_LEFT) * Quaternion.Euler(0, 0, pRotation);
     }
 
     void mDie()
