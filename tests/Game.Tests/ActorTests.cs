@@ -91,6 +91,18 @@ public class ActorTests {
 		Assert.NotNull(lEffect);
 		clStart.mRun(90);
 		Assert.True(lEffect == null);
+		// So is one that sets its systems' layer and has an entry with no system.
+		GameObject lLayered = new GameObject("Layered");
+		lLayered.SetActive(false);
+		clAutoDestructParticleSystem lParticles = lLayered.AddComponent<clAutoDestructParticleSystem>();
+		lParticles.overrideLayer = true;
+		lParticles.sortingLayerName = "Effects";
+		lParticles.particles = new[] { new clParticleData(), new clParticleData { particleSystem = lLayered.AddComponent<ParticleSystem>(), autoDestruct = true } };
+		lLayered.AddComponent<Renderer>();
+		lLayered.SetActive(true);
+		Assert.Equal("Effects", lLayered.GetComponent<Renderer>().sortingLayerName);
+		clStart.mRun(90);
+		Assert.True(lLayered == null);
 		Assert.Null(Engine.lastException);
 	}
 
@@ -127,6 +139,19 @@ public class ActorTests {
 		Assert.False(lBody.enabled);
 		Assert.Equal(1500, clGameData.pProperties.pScore);
 		Assert.Equal(lEnemies - 1, clGameData.pFloor.pEnemies);
+		// One that turns round at the view's edge and then loses its weapon is hit where its
+		// character is, and a blast in the pause after the loss kills it.
+		lEnemy = mSpawn(6, 4, 8.5f, clMonoBase.enDirection.Right);
+		lBody = lEnemy.GetComponent<BoxCollider>();
+		clStart.mRun(70);
+		for (int i = 0; i < 34; i++) mShoot(0, lBody);
+		Assert.Equal(lEnemy.transform.Find("Character").position.x, lBody.transform.TransformPoint(lBody.center).x, 2);
+		mShoot(3, lBody);
+		Assert.False(lBody.enabled);
+		Assert.Equal(3000, clGameData.pProperties.pScore);
+		// The next pusher's loop sound starts.
+		mSpawn(6, 4, 6f, clMonoBase.enDirection.Left);
+		Assert.True(clGameRefs.pSoundManager.mIsSoundPlaying((int)clSoundManager.enSoundID.Move_Enemy));
 		Assert.Null(Engine.lastException);
 	}
 
@@ -184,9 +209,35 @@ public class ActorTests {
 	[Fact]
 	public void AnEnemyThatReachesThePlayerKillsHim() {
 		mStartRun();
+		// A still body on the player's layer in a blade's reach: the blade is live only from 20% to
+		// 30% of each swing, the swings after the first too.
+		GameObject lStill = new GameObject("Still");
+		lStill.layer = LayerMask.NameToLayer("Player");
+		lStill.AddComponent<BoxCollider>();
+		lStill.transform.position = new Vector3(4f, 1f, 0f);
+		GameObject lBlader = mSpawn(6, 1, 8f, clMonoBase.enDirection.Left);
+		Animator lSwing = lBlader.transform.Find("Mesh").GetComponent<Animator>();
+		BoxCollider lBlade = lBlader.transform.Find("WeaponHit").GetComponent<BoxCollider>();
+		int lLive = 0;
+		for (int i = 0; i < 90; i++) {
+			clStart.mRun(1);
+			AnimatorStateInfo lState = lSwing.GetCurrentAnimatorStateInfo(0);
+			if (!lBlade.enabled) continue;
+			lLive++;
+			Assert.True(lState.IsName("Base Layer.attack") && lState.normalizedTime >= 0.2f && lState.normalizedTime < 0.34f);
+		}
+		Assert.True(lLive >= 6);
+		lBlader.SetActive(false);
+		UnityEngine.Object.Destroy(lStill);
+		GameObject lPusher = mSpawn(6, 4, 6f, clMonoBase.enDirection.Left);
 		mSpawn(6, 1, -4f, clMonoBase.enDirection.Right);
 		Assert.True(clStart.mRunUntil(() => clGameData.pPlayer.pDead, 5f));
 		Assert.Equal("GameOver", mField(clGameRefs.pEngine.pScript, "pPrgCtrl").ToString());
+		// A pusher out at the death that the helper then breaks leaves the next pusher's loop sound.
+		mSpawn(4, 0, -12f, clMonoBase.enDirection.Right);
+		Assert.True(clStart.mRunUntil(() => !lPusher.transform.Find("Weapon").gameObject.activeSelf, 5f));
+		mSpawn(6, 4, 6f, clMonoBase.enDirection.Left);
+		Assert.True(clGameRefs.pSoundManager.mIsSoundPlaying((int)clSoundManager.enSoundID.Move_Enemy));
 		Assert.Null(Engine.lastException);
 	}
 
