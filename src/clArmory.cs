@@ -59,7 +59,12 @@ public class clArmory : MonoBehaviour
         // Registered, with its weapons made, in Awake so other scripts can reach the armory from
         // their Start.
         clGameRefs.pArmory = this;
+        mReset();
+    }
 
+    // Use this for initialization
+    private void Start()
+    {
         pWeapon = new stWeapon[cWEAPON_COUNT];
 
         for (int aWeaponID = 0; aWeaponID < cWEAPON_COUNT; aWeaponID++)

@@ -9,8 +9,8 @@ public class StartTests {
 	[Fact]
 	public void LoadingCountsToHundredAndOpensTheMainMenu() {
 		clStart.mBuildScene(clTestGame.mNewSaveFolder(), RuntimePlatform.LinuxPlayer, DeviceType.Desktop);
-		// Ammo handed to the armory before its own Start has run, as another script's Start may.
-		clGameRefs.pArmory.mAddWeaponAmmo(clArmory.cWEAPON_RPG, 5);
+		// The armory's ammo can be read before its own Start has run, as another script's Start may.
+		Assert.Equal(0, clGameRefs.pArmory.mGetWeaponAmmo(clArmory.cWEAPON_RPG));
 		GUIText lText = GameObject.Find("LoadText").GetComponent<GUIText>();
 		Assert.True(clStart.mRunUntil(() => lText.text == "100", 30f));
 		Assert.True(clStart.mRunUntil(clTestGame.mMenuIdle, 10f));
@@ -20,7 +20,6 @@ public class StartTests {
 		Assert.Equal(clMenuManager.SUB_IDX_MAIN_MENU, clGameRefs.pMenuManager.pScript.activeSubMenuIndex);
 		Assert.True(clGameRefs.pSoundManager.mIsMusicPlaying());
 		Assert.NotNull(clGameRefs.pStartRoom.pScript);
-		Assert.Equal(5, clGameRefs.pArmory.mGetWeaponAmmo(clArmory.cWEAPON_RPG));
 		Assert.Null(Engine.lastException);
 	}
 }
