@@ -49,7 +49,7 @@ public class clHazard_A : clHazard
         // Position
         pTransform.localPosition = new Vector3(aPosX, cOFFSET_POSITION_Y, 0);
         pTransform.localRotation = Quaternion.identity;
-        // mMove keeps this facing rotation and adds the z spin to it.
+        // mMove keeps this facing rotation and spins it about z.
         pMesh.localRotation = pDirection == enDirection.Right ? cFACING_RIGHT : cFACING_LEFT;
         pCollider.enabled = true;
         pShadow.gameObject.SetActive(true);
@@ -112,7 +112,7 @@ public class clHazard_A : clHazard
         // the object is alive.
         pRotation += cROTATION_SPEED * Time.deltaTime;
 
-        pMesh.localRotation = (pDirection == enDirection.Right ? cFACING_RIGHT : cFACING_LEFT) * Quaternion.Euler(0, 0, pRotation);
+        pMesh.localRotation = Quaternion.Euler(0, 0, pRotation) * (pDirection == enDirection.Right ? cFACING_RIGHT : cFACING_LEFT);
     }
 
     void mDie()
