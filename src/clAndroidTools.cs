@@ -30,8 +30,7 @@ public class clAndroidTools : MonoBehaviour
 
 			AndroidJavaObject currentActivity = upc.GetStatic<AndroidJavaObject>("currentActivity");
 
-			bool wReturn = wTools.CallStatic<bool>("mIsConnected", new object[]{currentActivity});
-			return wReturn;
+			return wTools.CallStatic<bool>("mIsConnected", new object[]{currentActivity});
 		}
 		return false;
 	}
@@ -44,11 +43,7 @@ public class clAndroidTools : MonoBehaviour
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			AndroidJavaClass wTools = new AndroidJavaClass("com.cyvivel.unityandroidtools.AndroidTools");
-
-			string wReturn = string.Empty;
-			wReturn = wTools.CallStatic<string>("mGetLocaleLanguageCode");
-
-			return wReturn;
+			return wTools.CallStatic<string>("mGetLocaleLanguageCode");
 		}
 		return "Not on Android Platform when requesting locale";
 	}
@@ -60,11 +55,7 @@ public class clAndroidTools : MonoBehaviour
 		if(Application.platform == RuntimePlatform.Android)
 		{
 			AndroidJavaClass wTools = new AndroidJavaClass("com.cyvivel.unityandroidtools.AndroidTools");
-
-			string wReturn = string.Empty;
-			wReturn = wTools.CallStatic<string>("mGetLocaleCountryCode");
-
-			return wReturn;
+			return wTools.CallStatic<string>("mGetLocaleCountryCode");
 		}
 		return "Not on Android Platform when requesting locale";
 	}
