@@ -8,30 +8,22 @@ public class clIOSTools
 {
 	public static bool mGetNetworkAvailability()
 	{
-		bool wResult = true;
-
-		return wResult;
+		return true;
 	}
 	
 	public static string mGetCountryCode()
 	{
-		string wResult = string.Empty;
-
-		return wResult;
+		return string.Empty;
 	}
 	
 	public static string mGetLanguageCode()
 	{
-		string wResult = string.Empty;
-
-		return wResult;
+		return string.Empty;
 	}
 	
 	public static int mGetFreeMemory()
 	{
-		int wResult = 0;
-
-		return wResult;
+		return 0;
 	}
 	
 	public static void mGetProductSKU(string aProduct, ref string aSKU)
@@ -40,16 +32,12 @@ public class clIOSTools
 
 	public static string mGetProductSKU(string aProduct)
 	{
-		string wResult = string.Empty;
-
-		return wResult;
+		return string.Empty;
 	}
 	
 	public static string mGetGameCenterID(string aID)
 	{
-		string wResult = string.Empty;
-
-		return wResult;
+		return string.Empty;
 	}
 
 	public static void mCallFacebook()
