@@ -73,7 +73,7 @@ public class clEndEnemyBio : clEndEnemy
 		// cleared.
 		if(pAnimLayerState.fullPathHash == cANIM_STATE_ATTACK && !pPlayAttackSound && pAnimLayerState.normalizedTime >= 0.15f)
 		{
-			clGameRefs.pSoundManager.mPlaySound(32);
+			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WHOOSH);
 			pPlayAttackSound = true;
 		}
 		// When the animator has returned to idle the enemy stops updating.
@@ -96,7 +96,7 @@ public class clEndEnemyBio : clEndEnemy
 			if(pStepsVolume > 100.0f) pStepsVolume = 100.0f;
 			pStepsTime = pStepsTime - 0.25f;
 			// Integer Range excludes the upper bound, so IDs 46 to 48.
-			int lID = UnityEngine.Random.Range(46, 49);
+			int lID = UnityEngine.Random.Range(clGameDefs.cSOUND_STEP_RUN_1, clGameDefs.cSOUND_STEP_RUN_3 + 1);
 			// Skips a step rather than overlapping the same clip.
 			if(!clGameRefs.pSoundManager.mIsSoundPlaying(lID))
 			{

@@ -109,7 +109,7 @@ public class clEndFriendly : MonoBehaviour
 			if(pSteps.pTime >= 0.25f)
 			{
 				pSteps.pTime = pSteps.pTime - 0.25f;
-				int lID = UnityEngine.Random.Range(46, 49);
+				int lID = UnityEngine.Random.Range(clGameDefs.cSOUND_STEP_RUN_1, clGameDefs.cSOUND_STEP_RUN_3 + 1);
 				if(pSteps.pFadeOut)
 				{
 					// Fades by 500 per second of frame delta; at 60 fps about 8 per step.
@@ -199,10 +199,10 @@ public class clEndFriendly : MonoBehaviour
 		{
 			pTime = 0.0f;
 			pWeapon.pTransform.gameObject.SetActive(true);
-			clGameRefs.pSoundManager.mPlaySound(6);
+			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WEAPON_RELOAD_RIFLE);
 			// The looping fire sound plays at volume 0.1, and its ID is written to
 			// pSoundWeaponFireID.
-			clGameRefs.pSoundManager.mPlaySound(19, true, 0.1f, ref pSoundWeaponFireID);
+			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WEAPON_RIFLE, true, 0.1f, ref pSoundWeaponFireID);
 			pAnimator.CrossFade(cANIM_STATE_MINI_GUN, 0.25f);
 			pPrgCtrl = enPrgCtrl.Fire;
 		}
@@ -239,8 +239,8 @@ public class clEndFriendly : MonoBehaviour
 			if(pEnemyTargetIdx >= pEnemies.Length)
 			{
 				pTime = 0.0f;
-				// Stops sound 19 by its sound number, not by the stored ID.
-				clGameRefs.pSoundManager.mStopSound(19);
+				// Stops the fire sound by its sound number, not by the stored ID.
+				clGameRefs.pSoundManager.mStopSound(clGameDefs.cSOUND_WEAPON_RIFLE);
 				pAnimator.CrossFade(cANIM_STATE_MINI_GUN_IDLE, 0.25f);
 				pPrgCtrl = enPrgCtrl.FireIdle;
 			}
@@ -262,7 +262,7 @@ public class clEndFriendly : MonoBehaviour
 		{
 			pTime = 0.0f;
 			pWeapon.pScript.mDropWeapon();
-			clGameRefs.pSoundManager.mPlaySound(45);
+			clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_DROP_WEAPON);
 			pAnimator.CrossFade(cANIM_STATE_MINI_GUN_TRANS_IDLE, 0.25f);
 			pPrgCtrl = enPrgCtrl.Come;
 		}

@@ -124,7 +124,7 @@ public class clEndRoom : MonoBehaviour
                 // frames overshoot the 0.25 s mark.
                 pPlayerSteps.pTime -= timeout;
                 // Integer Range excludes the upper bound, so this picks 46, 47 or 48.
-                int soundIndex = UnityEngine.Random.Range(46, 49);
+                int soundIndex = UnityEngine.Random.Range(clGameDefs.cSOUND_STEP_RUN_1, clGameDefs.cSOUND_STEP_RUN_3 + 1);
                 if (pPlayerSteps.pAway)
                 {
                     // The drop scales with the frame time, not with the step period: at 60 fps
@@ -316,7 +316,7 @@ public class clEndRoom : MonoBehaviour
                 if (pTime >= 1.1f)
                 {
                     pTime = 0.0f;
-                    clGameRefs.pSoundManager.mPlaySound(42, 1.0f);
+                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_ZOMBIE_CHASE_1, 1.0f);
                     pMessage.gameObject.SetActive(true);
                     clGameRefs.pGameManager.mEventEndFadeInText();
 

@@ -110,7 +110,7 @@ public class clEnemy : clMonoBase
         {
             float pitch = Random.Range(0.9f, 1.1f);
             // A random pitch between 0.9 and 1.1 keeps repeated hits from sounding the same.
-            clGameRefs.pSoundManager.mPlaySound(23, false, pitch);            
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WATER_DROP, false, pitch);            
         }
     }
 

@@ -360,7 +360,7 @@ public class clEnemy_B : clEnemy
 				if( pAnimLayerState.normalizedTime >= 0.15f ) {
 					// Sound at 15% of the clip, blade live from 20% to 30%. The enable check needs
 					// a frame inside that window, so a very long frame can skip the hit.
-					clGameRefs.pSoundManager.mPlaySound( 32 );
+					clGameRefs.pSoundManager.mPlaySound( clGameDefs.cSOUND_WHOOSH );
 					pPlayAttackSound	= true;
 				}
 			}

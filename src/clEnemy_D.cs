@@ -202,8 +202,8 @@ public class clEnemy_D : clEnemy {
         clGameData.pProperties.pScore += cDEATH_POINTS;
         clGameRefs.pHUD.mUpdateScore();
 
-        clGameRefs.pSoundManager.mStopSound(18);
-        clGameRefs.pSoundManager.mPlaySound(4);
+        clGameRefs.pSoundManager.mStopSound(clGameDefs.cSOUND_FORKLIFT_ENGINE);
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_IMPACT_METAL_SHEET);
 
         mFireParticle("ExplosionTrail", Vector3.zero, Quaternion.identity, true);
         pPrgCtrl = enPrgCtrl.Death;
@@ -239,7 +239,7 @@ public class clEnemy_D : clEnemy {
         // This uses the world y, not the local y. pScreenLimit.y is half the view height plus one,
         // so the forklift is removed only once it is fully below the screen.
         if (pTransform.position.y < -pScreenLimit.y) {
-            clGameRefs.pSoundManager.mPlaySound(5);
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_IMPACT_METAL_DEEP);
             clGameRefs.pMainCamera.pScript.mSetShake(2, 0.05f, 0.005f, 0f);
             // The explosion trail is re-parented before deactivation, so it can finish playing
             // after this object is disabled.
@@ -257,8 +257,8 @@ public class clEnemy_D : clEnemy {
             pCollider.enabled = false;
             pShadow.gameObject.SetActive(false);
 
-            clGameRefs.pSoundManager.mStopSound(18);
-            clGameRefs.pSoundManager.mPlaySound(4);
+            clGameRefs.pSoundManager.mStopSound(clGameDefs.cSOUND_FORKLIFT_ENGINE);
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_IMPACT_METAL_SHEET);
             pPrgCtrl = enPrgCtrl.Death;
         }
     }
@@ -346,9 +346,9 @@ public class clEnemy_D : clEnemy {
         pAction.pCtrl = enActionCtrl.Null;
         pAction.pTime = 0f;
 
-        // This loops sound 18 and stores its handle in pSoundID. OnDisable and the player-death
+        // This loops the engine sound and stores its handle in pSoundID. OnDisable and the player-death
         // fade-out both rely on that handle.
-        clGameRefs.pSoundManager.mPlaySound(18, true, ref pSoundID, 0f, clSoundManager.enFade.In, cJUMP_IMPULSE, 0.25f);
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_FORKLIFT_ENGINE, true, ref pSoundID, 0f, clSoundManager.enFade.In, cJUMP_IMPULSE, 0.25f);
         pPrgCtrl = enPrgCtrl.Move;
 
         pEnabled = true;
@@ -388,7 +388,7 @@ public class clEnemy_D : clEnemy {
                     // The impact pitch varies by plus or minus 10 percent so that repeated hits
                     // sound different.
                     float _parDelta = Random.Range(0.9f, 1.1f);
-                    clGameRefs.pSoundManager.mPlaySound(3, false, _parDelta);
+                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_BULLET_ON_METAL, false, _parDelta);
                     mFireParticle("ForkliftImpact", new Vector3(pParHitPivot.pCharacter.position.x, aOther.gameObject.transform.position.y, pTransform.position.z - 1f), Quaternion.identity, false);
                     aOther.gameObject.SetActive(false);
                     break;
@@ -403,7 +403,7 @@ public class clEnemy_D : clEnemy {
                     }
 
                     float _parDelta1 = Random.Range(0.9f, 1.1f);
-                    clGameRefs.pSoundManager.mPlaySound(3, false, _parDelta1);
+                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_BULLET_ON_METAL, false, _parDelta1);
                     mFireParticle("ForkliftImpact", new Vector3(pParHitPivot.pCharacter.position.x, aOther.gameObject.transform.position.y, pTransform.position.z - 1f), Quaternion.identity, false);
                     aOther.gameObject.SetActive(false);
                     break;
@@ -470,7 +470,7 @@ public class clEnemy_D : clEnemy {
         // -1 means no engine sound is playing. The handle is reset so the sound is not stopped
         // twice.
         if (pSoundID > -1) {
-            clGameRefs.pSoundManager.mStopSound(18, pSoundID);
+            clGameRefs.pSoundManager.mStopSound(clGameDefs.cSOUND_FORKLIFT_ENGINE, pSoundID);
             pSoundID = -1;
         }
     }

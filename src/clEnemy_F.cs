@@ -194,7 +194,7 @@ public class clEnemy_F : clEnemy
                 // Sound enter
                 if (!pPlaySoundEnter && lX < (clGameRefs.pMainCamera.pScript.pViewSize.pWidth / 2) - 0.25f)
                 {
-                    clGameRefs.pSoundManager.mPlaySound(36);
+                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_MONSTER_ENTER);
                     pPlaySoundEnter = true;
                 }
 
@@ -231,7 +231,7 @@ public class clEnemy_F : clEnemy
         // Play sound
         if (pAnimLayerState.fullPathHash == cANIM_STATE_ATTACK && !pPlaySoundAttack && pAnimLayerState.normalizedTime >= 0.3f)
         {
-            clGameRefs.pSoundManager.mPlaySound(33);
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WHOOSH_DARK);
             pPlaySoundAttack = true;
         }
 
@@ -311,7 +311,7 @@ public class clEnemy_F : clEnemy
         clGameData.pProperties.pScore += cDEATH_POINTS;
         clGameRefs.pHUD.mUpdateScore();
 
-        clGameRefs.pSoundManager.mPlaySound(2);
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_MONSTER_DEATH);
 
         pPrgCtrl = enPrgCtrl.Death;
     }
@@ -329,7 +329,7 @@ public class clEnemy_F : clEnemy
             pHandCollider.enabled = false;
             pShadow.gameObject.SetActive(false);
 
-            clGameRefs.pSoundManager.mPlaySound(2);
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_MONSTER_DEATH);
 
             pPrgCtrl = enPrgCtrl.Death;
         }
@@ -424,7 +424,7 @@ public class clEnemy_F : clEnemy
 
                             if (pEnergy > 0)
                             {
-                                clGameRefs.pSoundManager.mPlaySound(34);
+                                clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_MONSTER_HURT);
                             }
                           
                             mFireParticle("ImpactRpg", new Vector3(pParHitPivot.pCharacter.position.x, aOther.gameObject.transform.position.y, pTransform.position.z), Quaternion.identity, false);

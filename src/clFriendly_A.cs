@@ -141,7 +141,7 @@ public class clFriendly_A : clFriendly
         // Play sound
         if (pAnimLayerState.fullPathHash == cANIM_STATE_SALUTE && pAnimLayerState.normalizedTime >= 0.4f && !pSoundPlaySalute)
         {
-            clGameRefs.pSoundManager.mPlaySound(21);
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_SURVIVOR);
             pSoundPlaySalute = true;
         }
 
