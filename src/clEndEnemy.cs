@@ -26,7 +26,7 @@ public class clEndEnemy : MonoBehaviour
 			if(lParticleObject != null)
 			{
 				lParticleObject.name = aParticle;
-				lParticleObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+				lParticleObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clPlayfield.enParent.Particles);
 				lParticleObject.transform.position = aPosition;
 			}
 		}

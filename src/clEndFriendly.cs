@@ -84,7 +84,7 @@ public class clEndFriendly : MonoBehaviour
 			if(lParticleObject != null)
 			{
 				lParticleObject.name = aParticle;
-				lParticleObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+				lParticleObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clPlayfield.enParent.Particles);
 				lParticleObject.transform.position = aPosition;
 			}
 		}
@@ -225,7 +225,7 @@ public class clEndFriendly : MonoBehaviour
 		if(pTriggerTime >= 0.1f)
 		{
 			pTriggerTime = 0.0f;
-			mCreateProjectile(100, 5, pWeapon.pFirePivot.position, lLookRotation);
+			mCreateProjectile(clGameDefs.cGAME_ELEMENT_PROJECTILE, clProjectileDefs.cPROJECTILE_F, pWeapon.pFirePivot.position, lLookRotation);
 			mFireParticle("MuzzleFlashShotgunRight", pWeapon.pFirePivot.position);
 		}
 		

@@ -442,7 +442,7 @@ public class clEnemy_B : clEnemy
 		//
 		// Create Power Up
 		//
-		mCreateAsset( 8, 0, pDirection );
+		mCreateAsset( clGameDefs.cGAME_ELEMENT_PROP, clPropDefs.cPROP_A, pDirection );
 		pWeapon.pTransform.gameObject.SetActive( false );
 		//
 		//	Game Control
@@ -522,7 +522,7 @@ public class clEnemy_B : clEnemy
 				//
 				// Create Power Up
 				//
-				mCreateAsset( 8, 0, pDirection );
+				mCreateAsset( clGameDefs.cGAME_ELEMENT_PROP, clPropDefs.cPROP_A, pDirection );
 				pWeapon.pTransform.gameObject.SetActive( false );
 				//
 				//

@@ -270,7 +270,7 @@ public class clEnemy_E : clEnemy {
         switch(pStatus) {
             case enStatus.Weapon:
                 // Spawn the weapon debris at the weapon's current world pose, before it is hidden.
-                mCreateAsset(8, 1, pDirection);
+                mCreateAsset(clGameDefs.cGAME_ELEMENT_PROP, clPropDefs.cPROP_B, pDirection);
 
                 pWeapon.pTransform.gameObject.SetActive(false);
 
@@ -365,7 +365,7 @@ public class clEnemy_E : clEnemy {
 
             switch(pStatus) {
                 case enStatus.Weapon:
-                    mCreateAsset(8, 1, pDirection);
+                    mCreateAsset(clGameDefs.cGAME_ELEMENT_PROP, clPropDefs.cPROP_B, pDirection);
 
                     pWeapon.pTransform.gameObject.SetActive(false);
 

@@ -162,10 +162,8 @@ public class clFriendly_A : clFriendly
 
     void mGiveReward()
     {
-        int lID = 0;
-
-        // Type 7 with ID 0 spawned at x = 0, the point where the survivor stopped.
-        mCreateAsset(7, lID, 0, enSide.Null, enDirection.Null, 0);      
+        // The reward is spawned at x = 0, the point where the survivor stopped.
+        mCreateAsset(clGameDefs.cGAME_ELEMENT_REWARD, clRewardDefs.cREWARD_A, 0, enSide.Null, enDirection.Null, 0);      
     }
 
     // Start is called before the first frame update
