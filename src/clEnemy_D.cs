@@ -67,16 +67,16 @@ public class clEnemy_D : clEnemy {
         // The sine period is 1 / (cBOBBING_FREQUENCY * 2) seconds, so 0.25 s with the current
         // values. The same small value, between -0.02 and 0.02, drives both the body's height and
         // the z component of its rotation.
-        float _parX = cBOBBING_MAGNITUDE * Mathf.Sin(pBobbing.pTime * cBOBBING_FREQUENCY * 4f * Mathf.PI);
+        float lBob = cBOBBING_MAGNITUDE * Mathf.Sin(pBobbing.pTime * cBOBBING_FREQUENCY * 4f * Mathf.PI);
 
-        Quaternion _parRot = pBody.localRotation;
-        _parRot.z = _parX;
+        Quaternion lRotation = pBody.localRotation;
+        lRotation.z = lBob;
 
-        Vector3 _parDelta = pBody.localPosition;
-        _parDelta.y = _parX;
+        Vector3 lPosition = pBody.localPosition;
+        lPosition.y = lBob;
 
-        pBody.localPosition = _parDelta;
-        pBody.localRotation = _parRot;
+        pBody.localPosition = lPosition;
+        pBody.localRotation = lRotation;
     }
 
     private void mAction() {
@@ -96,12 +96,12 @@ public class clEnemy_D : clEnemy {
 
             case enActionCtrl.Up:
 
-            float _parValUp = pAction.pTime / cDURATION_ACTION_UP;
-            float _parNewForkY = Mathf.SmoothStep(cFORK_POSY_DOWN, cFORK_POSY_UP, _parValUp);
+            float lPercentUp = pAction.pTime / cDURATION_ACTION_UP;
+            float lForkYUp = Mathf.SmoothStep(cFORK_POSY_DOWN, cFORK_POSY_UP, lPercentUp);
             
-            pFork.localPosition = new Vector3(pFork.localPosition.x, _parNewForkY, pFork.localPosition.z);
+            pFork.localPosition = new Vector3(pFork.localPosition.x, lForkYUp, pFork.localPosition.z);
 
-            if (_parValUp >= 1f) {
+            if (lPercentUp >= 1f) {
                 pAction.pTime -= cDURATION_ACTION_UP;
                 pAction.pCtrl = enActionCtrl.Idle;
             }
@@ -116,12 +116,12 @@ public class clEnemy_D : clEnemy {
 
             case enActionCtrl.Down:
 
-            float _valDwn = pAction.pTime / cDURATION_ACTION_DOWN;
-			float _parNewForkY2 = Mathf.Lerp(cFORK_POSY_UP, cFORK_POSY_DOWN, _valDwn);
+            float lPercentDown = pAction.pTime / cDURATION_ACTION_DOWN;
+			float lForkYDown = Mathf.Lerp(cFORK_POSY_UP, cFORK_POSY_DOWN, lPercentDown);
 
-            pFork.localPosition = new Vector3(pFork.localPosition.x, _parNewForkY2, pFork.localPosition.z);
+            pFork.localPosition = new Vector3(pFork.localPosition.x, lForkYDown, pFork.localPosition.z);
 
-            if (_valDwn >= 1f) {
+            if (lPercentDown >= 1f) {
                 pAction.pTime -= cDURATION_ACTION_DOWN;
                 pAction.pCtrl = enActionCtrl.Null;
             }
@@ -131,13 +131,13 @@ public class clEnemy_D : clEnemy {
 
     private void mMove() {
 
-        float _parSpeed = cMOVE_SPEED * Time.deltaTime;
+        float lSpeed = cMOVE_SPEED * Time.deltaTime;
 
         switch (pDirection) {
 
             case enDirection.Right:
 
-            pTransform.localPosition = new Vector3(pTransform.localPosition.x + _parSpeed, cOFFSET_POSITION_Y, pTransform.localPosition.z);
+            pTransform.localPosition = new Vector3(pTransform.localPosition.x + lSpeed, cOFFSET_POSITION_Y, pTransform.localPosition.z);
 
             // Driving past the horizontal screen limit deactivates the object. OnDisable then
             // stops its looping sound.
@@ -148,7 +148,7 @@ public class clEnemy_D : clEnemy {
 
             case enDirection.Left:
 
-            pTransform.localPosition = new Vector3(pTransform.localPosition.x - _parSpeed, cOFFSET_POSITION_Y, pTransform.localPosition.z);
+            pTransform.localPosition = new Vector3(pTransform.localPosition.x - lSpeed, cOFFSET_POSITION_Y, pTransform.localPosition.z);
 
             if (pTransform.localPosition.x < -pScreenLimit.x)
                 gameObject.SetActive(false);
@@ -159,7 +159,7 @@ public class clEnemy_D : clEnemy {
 
     private void mHit() {
 
-        float _parSpeed = pSpeed * Time.deltaTime;
+        float lSpeed = pSpeed * Time.deltaTime;
 
         switch (pDirection) {
 
@@ -167,13 +167,13 @@ public class clEnemy_D : clEnemy {
             // Knockback pushes against the facing direction, so a right-moving forklift slides
             // left. pJump.pForce starts positive and loses cJUMP_GRAVITY per second, giving a
             // short hop.
-            float _parDeltaX = pTransform.localPosition.x - _parSpeed;
-            pTransform.localPosition = new Vector3(_parDeltaX, pTransform.localPosition.y, pTransform.localPosition.z);
+            float lRightX = pTransform.localPosition.x - lSpeed;
+            pTransform.localPosition = new Vector3(lRightX, pTransform.localPosition.y, pTransform.localPosition.z);
             break;
 
             case enDirection.Left:
-            float _parDeltaX2 = pTransform.localPosition.x + _parSpeed;
-            pTransform.localPosition = new Vector3(_parDeltaX2, pTransform.localPosition.y, pTransform.localPosition.z);
+            float lLeftX = pTransform.localPosition.x + lSpeed;
+            pTransform.localPosition = new Vector3(lLeftX, pTransform.localPosition.y, pTransform.localPosition.z);
             break;
         }
 
@@ -211,7 +211,7 @@ public class clEnemy_D : clEnemy {
     
     private void mDeath() {
 
-        float _parSpeed = pSpeed * Time.deltaTime;
+        float lSpeed = pSpeed * Time.deltaTime;
 
         switch (pDirection) {
 
@@ -219,15 +219,15 @@ public class clEnemy_D : clEnemy {
             // The death fall uses the same backward drift and gravity as a hit, plus a spin of 90
             // degrees per second. The spin is clockwise or counter-clockwise depending on
             // direction.
-            float _parDeltaX = pTransform.localPosition.x - _parSpeed;
-            pTransform.localPosition = new Vector3(_parDeltaX, pTransform.localPosition.y, pTransform.localPosition.z);
+            float lRightX = pTransform.localPosition.x - lSpeed;
+            pTransform.localPosition = new Vector3(lRightX, pTransform.localPosition.y, pTransform.localPosition.z);
             pJump.pRotZ += 90f * Time.deltaTime;
             pTransform.localRotation = Quaternion.Euler(0f, 0f, pJump.pRotZ);
             break;
 
             case enDirection.Left:
-            float _parDeltaX2 = pTransform.localPosition.x + _parSpeed;
-            pTransform.localPosition = new Vector3(_parDeltaX2, pTransform.localPosition.y, pTransform.localPosition.z);
+            float lLeftX = pTransform.localPosition.x + lSpeed;
+            pTransform.localPosition = new Vector3(lLeftX, pTransform.localPosition.y, pTransform.localPosition.z);
             pJump.pRotZ -= 90f * Time.deltaTime;
             pTransform.localRotation = Quaternion.Euler(0f, 0f, pJump.pRotZ);
             break;
@@ -318,8 +318,8 @@ public class clEnemy_D : clEnemy {
 
         // The spawn point is shifted half a unit back against the direction of travel, so a
         // left-moving forklift starts at x + 0.5 and a right-moving one at x - 0.5.
-        float _parPosX = pDirection == enDirection.Left ? aPosition.x + 0.5f : aPosition.x - 0.5f;     // [@]: Adjust position
-        pTransform.localPosition = new Vector3(_parPosX, cOFFSET_POSITION_Y, aPosition.z);
+        float lPosX = pDirection == enDirection.Left ? aPosition.x + 0.5f : aPosition.x - 0.5f;
+        pTransform.localPosition = new Vector3(lPosX, cOFFSET_POSITION_Y, aPosition.z);
 
         pTransform.localRotation = Quaternion.identity;
         pMesh.localRotation = pDirection == enDirection.Right ? cFACING_RIGHT : cFACING_LEFT;
@@ -367,11 +367,11 @@ public class clEnemy_D : clEnemy {
 
             case "Projectile":
 
-            clProjectile _parProjectile = aOther.gameObject.GetComponent<clProjectile>();
+            clProjectile lProjectile = aOther.gameObject.GetComponent<clProjectile>();
 
-            if (_parProjectile != null) {
+            if (lProjectile != null) {
 
-                switch (_parProjectile.pID) {
+                switch (lProjectile.pID) {
 
                     // Projectile types 0 and 1 only chip away energy, 5 or 10 from 100, and cause
                     // no knockback. The 0.05 upward force set on a lethal hit feeds the death
@@ -387,8 +387,7 @@ public class clEnemy_D : clEnemy {
 
                     // The impact pitch varies by plus or minus 10 percent so that repeated hits
                     // sound different.
-                    float _parDelta = Random.Range(0.9f, 1.1f);
-                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_BULLET_ON_METAL, false, _parDelta);
+                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_BULLET_ON_METAL, false, Random.Range(0.9f, 1.1f));
                     mFireParticle("ForkliftImpact", new Vector3(pParHitPivot.pCharacter.position.x, aOther.gameObject.transform.position.y, pTransform.position.z - 1f), Quaternion.identity, false);
                     aOther.gameObject.SetActive(false);
                     break;
@@ -402,8 +401,7 @@ public class clEnemy_D : clEnemy {
                         pJump.pForce = 0.05f;
                     }
 
-                    float _parDelta1 = Random.Range(0.9f, 1.1f);
-                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_BULLET_ON_METAL, false, _parDelta1);
+                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_BULLET_ON_METAL, false, Random.Range(0.9f, 1.1f));
                     mFireParticle("ForkliftImpact", new Vector3(pParHitPivot.pCharacter.position.x, aOther.gameObject.transform.position.y, pTransform.position.z - 1f), Quaternion.identity, false);
                     aOther.gameObject.SetActive(false);
                     break;
@@ -417,7 +415,7 @@ public class clEnemy_D : clEnemy {
 
                     pSpeed = 1.5f;
                     pJump.pForce = cJUMP_IMPULSE;
-                    _parProjectile.mTargetHit();
+                    lProjectile.mTargetHit();
                     aOther.gameObject.SetActive(false);
 
                     mFireParticle("ImpactRpg", new Vector3(pParHitPivot.pCharacter.position.x, aOther.gameObject.transform.position.y, pTransform.position.z - 1f), Quaternion.identity, false);
