@@ -165,28 +165,28 @@ public class clEnemy_E : clEnemy {
 
         switch(pDirection) {
             case enDirection.Right:
-                float zPositionRight = pTransform.localPosition.x + pSpeed;
+                float xPositionRight = pTransform.localPosition.x + pSpeed;
 
                 // pScreenLimit.x is half the view width minus 1 (see Start). The enemy clamps to
                 // it and turns round, so it paces inside the screen.
-                if(zPositionRight > pScreenLimit.x) {
-                    zPositionRight = pScreenLimit.x;
+                if(xPositionRight > pScreenLimit.x) {
+                    xPositionRight = pScreenLimit.x;
                     pDirection = enDirection.Left;
                     pCharacter.pMesh.localRotation = cFACING_LEFT;
                 }
 
-                pTransform.localPosition = new Vector3(zPositionRight, cOFFSET_POSITION_Y, pTransform.localPosition.z);
+                pTransform.localPosition = new Vector3(xPositionRight, cOFFSET_POSITION_Y, pTransform.localPosition.z);
                 break;
             case enDirection.Left:
-                float zPositionLeft = pTransform.localPosition.x - pSpeed;
+                float xPositionLeft = pTransform.localPosition.x - pSpeed;
 
-                if(zPositionLeft < -pScreenLimit.x) {
-                    zPositionLeft = -pScreenLimit.x;
+                if(xPositionLeft < -pScreenLimit.x) {
+                    xPositionLeft = -pScreenLimit.x;
                     pDirection = enDirection.Right;
                     pCharacter.pMesh.localRotation = cFACING_RIGHT;
                 }
 
-                pTransform.localPosition = new Vector3(zPositionLeft, cOFFSET_POSITION_Y, pTransform.localPosition.z);
+                pTransform.localPosition = new Vector3(xPositionLeft, cOFFSET_POSITION_Y, pTransform.localPosition.z);
                 break;
         }
 
@@ -239,29 +239,29 @@ public class clEnemy_E : clEnemy {
 
         // The run target is half the view width plus 0.5, just past the screen edge. Example: a
         // width of 20 gives 10.5.
-        float xPosition = clGameRefs.pMainCamera.pScript.pViewSize.pWidth / 2.0f + 0.5f;
+        float xLimit = clGameRefs.pMainCamera.pScript.pViewSize.pWidth / 2.0f + 0.5f;
 
         switch(pDirection) {
             case enDirection.Right:
-                float zPositionRight = pTransform.localPosition.x + speed;
+                float xPositionRight = pTransform.localPosition.x + speed;
 
-                if(zPositionRight > xPosition) {
+                if(xPositionRight > xLimit) {
                     // Leaving by running costs no points but still frees the floor slot.
                     clGameData.pFloor.pEnemies--;
                     gameObject.SetActive(false);
                 }
 
-                pTransform.localPosition = new Vector3(zPositionRight, cOFFSET_POSITION_Y, pTransform.localPosition.z);
+                pTransform.localPosition = new Vector3(xPositionRight, cOFFSET_POSITION_Y, pTransform.localPosition.z);
                 break;
             case enDirection.Left:
-                float zPositionLeft = pTransform.localPosition.x - speed;
+                float xPositionLeft = pTransform.localPosition.x - speed;
 
-                if(zPositionLeft < -xPosition) {
+                if(xPositionLeft < -xLimit) {
                     clGameData.pFloor.pEnemies--;
                     gameObject.SetActive(false);
                 }
 
-                pTransform.localPosition = new Vector3(zPositionLeft, cOFFSET_POSITION_Y, pTransform.localPosition.z);
+                pTransform.localPosition = new Vector3(xPositionLeft, cOFFSET_POSITION_Y, pTransform.localPosition.z);
                 break;
         }
     }
@@ -415,7 +415,7 @@ public class clEnemy_E : clEnemy {
                     // goes to Null, where only the revive check still runs each frame.
                     pSoundShare.pCount = 0;
 
-                    clGameRefs.pSoundManager.mSetFadeOut((int)pSoundShare.pID, cJUMP_IMPULSE, 0.25f);
+                    clGameRefs.pSoundManager.mSetFadeOut(pSoundShare.pID, cJUMP_IMPULSE, 0.25f);
 
                     pCharacter.pAnimator.CrossFade(cANIM_STATE_IDLE, 0.25f);
                     // Null is not handled by the switch, so the enemy freezes in place.
@@ -456,10 +456,10 @@ public class clEnemy_E : clEnemy {
 
         switch(aOther.tag) {
             case "Projectile":
-                clProjectile mProjectile = aOther.gameObject.GetComponent<clProjectile>();
+                clProjectile lProjectile = aOther.gameObject.GetComponent<clProjectile>();
 
-                if(mProjectile != null) {
-                    switch(mProjectile.pID) {
+                if(lProjectile != null) {
+                    switch(lProjectile.pID) {
                         //Bullet
                         case 0:
                             // Weapon stage takes 3 per bullet, so a full 100 needs 34 bullets.
@@ -527,7 +527,7 @@ public class clEnemy_E : clEnemy {
 
                             pJump.pForce = 0.2f;
 
-                            mProjectile.mTargetHit();
+                            lProjectile.mTargetHit();
 
                             switch(pStatus) {
                                 case enStatus.Weapon:
