@@ -116,8 +116,6 @@ public class clEnemy : clMonoBase
 
     protected void mFireParticle(string aParticle, Vector3 aPosition, Quaternion aRotation, bool aLocal)
     {
-        const bool CLOCAL = true;
-
         if (aParticle.Length > 0)
         {
             string path = "Particles/PAR_" + aParticle;
@@ -133,7 +131,7 @@ public class clEnemy : clMonoBase
                     obj.transform.position = aPosition;
                     obj.transform.rotation = aRotation;
                 }
-                else if (aLocal == CLOCAL)
+                else if (aLocal)
                 {
                     // A local effect with no pParticles parent is left unparented at its default
                     // position.

@@ -163,35 +163,35 @@ public class clEnemy_A : clEnemy
                     switch (pDirection)
                     {
                         case enDirection.Right:
-                            float newpos_x = pTransform.localPosition.x + pSpeed;
+                            float lRightX = pTransform.localPosition.x + pSpeed;
                             
                             // limit right side
-                            if (newpos_x > pScreenLimit.x)
+                            if (lRightX > pScreenLimit.x)
                             {
                                 // clamp
-                                newpos_x = pScreenLimit.x;
+                                lRightX = pScreenLimit.x;
 
                                 pDirection = enDirection.Left;
                                 pMesh.localRotation = cFACING_LEFT;
                             }
 
-                            pTransform.localPosition = new Vector3(newpos_x, cOFFSET_POSITION_Y, pTransform.localPosition.z);
+                            pTransform.localPosition = new Vector3(lRightX, cOFFSET_POSITION_Y, pTransform.localPosition.z);
                             break;
 
                         case enDirection.Left:
-                            float newpos_xx = pTransform.localPosition.x + -pSpeed;
+                            float lLeftX = pTransform.localPosition.x + -pSpeed;
 
                             // limit left side
-                            if (newpos_xx < -pScreenLimit.x)
+                            if (lLeftX < -pScreenLimit.x)
                             {
                                 // clamp
-                                newpos_xx = -pScreenLimit.x;
+                                lLeftX = -pScreenLimit.x;
 
                                 pDirection = enDirection.Right;
                                 pMesh.localRotation = cFACING_RIGHT;
                             }
                             
-                            pTransform.localPosition = new Vector3(newpos_xx, cOFFSET_POSITION_Y, pTransform.localPosition.z);
+                            pTransform.localPosition = new Vector3(lLeftX, cOFFSET_POSITION_Y, pTransform.localPosition.z);
                             break;
                     }
                     break;
@@ -210,16 +210,16 @@ public class clEnemy_A : clEnemy
                         case enDirection.Right:
                             // The enemy flies backwards, opposite to its facing, and spins at 180
                             // degrees per second.
-                            float newpos_x = pTransform.localPosition.x + -len;
-                            pTransform.localPosition = new Vector3(newpos_x, pTransform.localPosition.y, pTransform.localPosition.z);
+                            float lRightX = pTransform.localPosition.x + -len;
+                            pTransform.localPosition = new Vector3(lRightX, pTransform.localPosition.y, pTransform.localPosition.z);
 
                             pJump.pRotZ += 180 * Time.deltaTime;
                             pTransform.localRotation = Quaternion.Euler(0.0f, 0.0f, pJump.pRotZ);
                             break;
 
                         case enDirection.Left:
-                            float newpos_xx = pTransform.localPosition.x + len;
-                            pTransform.localPosition = new Vector3(newpos_xx, pTransform.localPosition.y, pTransform.localPosition.z);
+                            float lLeftX = pTransform.localPosition.x + len;
+                            pTransform.localPosition = new Vector3(lLeftX, pTransform.localPosition.y, pTransform.localPosition.z);
                             
                             pJump.pRotZ -= 180 * Time.deltaTime;
                             pTransform.localRotation = Quaternion.Euler(0.0f, 0.0f, pJump.pRotZ);
