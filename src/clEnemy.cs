@@ -110,14 +110,12 @@ public class clEnemy : clMonoBase
         {
             float pitch = Random.Range(0.9f, 1.1f);
             // A random pitch between 0.9 and 1.1 keeps repeated hits from sounding the same.
-            clGameRefs.pSoundManager.mPlaySound(23, false, pitch);            
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_WATER_DROP, false, pitch);            
         }
     }
 
     protected void mFireParticle(string aParticle, Vector3 aPosition, Quaternion aRotation, bool aLocal)
     {
-        const bool CLOCAL = true;
-
         if (aParticle.Length > 0)
         {
             string path = "Particles/PAR_" + aParticle;
@@ -133,7 +131,7 @@ public class clEnemy : clMonoBase
                     obj.transform.position = aPosition;
                     obj.transform.rotation = aRotation;
                 }
-                else if (aLocal == CLOCAL)
+                else if (aLocal)
                 {
                     // A local effect with no pParticles parent is left unparented at its default
                     // position.
