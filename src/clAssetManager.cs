@@ -97,66 +97,66 @@ public class clAssetManager : MonoBehaviour
         {
             switch( aType )
             {
-                case 6:
+                case clGameData.cASSET_TYPE_ENEMY:
                     pCurrent.pList          = pEnemies;
-                    pCurrent.pType          = 6;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_ENEMY;
                     pCurrent.pTypesDef      = clEnemyDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clEnemyDefs.cASSET_PATH;
                     break;
 
-                case 1:
+                case clGameData.cASSET_TYPE_FRIENDLY:
                     pCurrent.pList          = pFriendlies;
-                    pCurrent.pType          = 1;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_FRIENDLY;
                     pCurrent.pTypesDef      = clFriendlyDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clFriendlyDefs.cASSET_PATH;
                     break;
 
-                case 5:
+                case clGameData.cASSET_TYPE_HAZARD:
                     pCurrent.pList          = pHazards;
-                    pCurrent.pType          = 5;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_HAZARD;
                     pCurrent.pTypesDef      = clHazardDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clHazardDefs.cASSET_PATH;
                     break;
 
-                case 2:
+                case clGameData.cASSET_TYPE_ITEM:
                     pCurrent.pList          = pItems;
-                    pCurrent.pType          = 2;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_ITEM;
                     pCurrent.pTypesDef      = clItemDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clItemDefs.cASSET_PATH;
                     break;
 
-                case 3:
+                case clGameData.cASSET_TYPE_AMMO:
                     pCurrent.pList          = pAmmos;
-                    pCurrent.pType          = 3;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_AMMO;
                     pCurrent.pTypesDef      = clAmmoDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clAmmoDefs.cASSET_PATH;
                     break;
 
-                case 4:
+                case clGameData.cASSET_TYPE_POWER_UP:
                     pCurrent.pList          = pPowerUps;
-                    pCurrent.pType          = 4;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_POWER_UP;
                     pCurrent.pTypesDef      = clPowerUpDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clPowerUpDefs.cASSET_PATH;
                     break;
 
 
-                case 7:
+                case clGameData.cASSET_TYPE_REWARD:
                     pCurrent.pList          = pRewards;
-                    pCurrent.pType          = 7;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_REWARD;
                     pCurrent.pTypesDef      = clRewardDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clRewardDefs.cASSET_PATH;
                     break;
 
-                case 8:
+                case clGameData.cASSET_TYPE_PROP:
                     pCurrent.pList          = pProps;
-                    pCurrent.pType          = 8;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_PROP;
                     pCurrent.pTypesDef      = clPropDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clPropDefs.cASSET_PATH;
                     break;
 
-                case 100:
+                case clGameData.cASSET_TYPE_PROJECTILE:
                     pCurrent.pList          = pProjectiles;
-                    pCurrent.pType          = 100;
+                    pCurrent.pType          = clGameData.cASSET_TYPE_PROJECTILE;
                     pCurrent.pTypesDef      = clProjectileDefs.cTYPES_DEF;
                     pCurrent.pAssetPath     = clProjectileDefs.cASSET_PATH;
                     break;
@@ -245,42 +245,42 @@ public class clAssetManager : MonoBehaviour
         {
             case 0:
                 // Six enemy definitions, one copy each.
-                mCreateAssetCache( 6, 0, 6, clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF, 1, true );
+                mCreateAssetCache( clGameData.cASSET_TYPE_ENEMY, 0, clEnemyDefs.cTYPE_COUNT, clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF, 1, true );
                 break;
 
             case 1:
-                mCreateAssetCache( 1, 0, 1, clFriendlyDefs.cASSET_PATH, clFriendlyDefs.cTYPES_DEF, 1, true );
+                mCreateAssetCache( clGameData.cASSET_TYPE_FRIENDLY, 0, clFriendlyDefs.cTYPE_COUNT, clFriendlyDefs.cASSET_PATH, clFriendlyDefs.cTYPES_DEF, 1, true );
                 break;
 
             case 2:
-                mCreateAssetCache( 5, 0, 1, clHazardDefs.cASSET_PATH, clHazardDefs.cTYPES_DEF, 1, true );
+                mCreateAssetCache( clGameData.cASSET_TYPE_HAZARD, 0, clHazardDefs.cTYPE_COUNT, clHazardDefs.cASSET_PATH, clHazardDefs.cTYPES_DEF, 1, true );
                 break;
 
             case 3:
-                mCreateAssetCache( 2, 0, 4, clItemDefs.cASSET_PATH, clItemDefs.cTYPES_DEF, 1, true );
+                mCreateAssetCache( clGameData.cASSET_TYPE_ITEM, 0, clItemDefs.cTYPE_COUNT, clItemDefs.cASSET_PATH, clItemDefs.cTYPES_DEF, 1, true );
                 break;
 
             case 4:
-                mCreateAssetCache( 3, 0, 3, clAmmoDefs.cASSET_PATH, clAmmoDefs.cTYPES_DEF, 1, true );
+                mCreateAssetCache( clGameData.cASSET_TYPE_AMMO, 0, clAmmoDefs.cTYPE_COUNT, clAmmoDefs.cASSET_PATH, clAmmoDefs.cTYPES_DEF, 1, true );
                 break;
 
             case 5:
-                mCreateAssetCache( 4, 0, 1, clPowerUpDefs.cASSET_PATH, clPowerUpDefs.cTYPES_DEF, 1, true );
+                mCreateAssetCache( clGameData.cASSET_TYPE_POWER_UP, 0, clPowerUpDefs.cTYPE_COUNT, clPowerUpDefs.cASSET_PATH, clPowerUpDefs.cTYPES_DEF, 1, true );
                 break;
 
             case 6:
-                mCreateAssetCache( 7, 0, 1, clRewardDefs.cASSET_PATH, clRewardDefs.cTYPES_DEF, 1, true );
+                mCreateAssetCache( clGameData.cASSET_TYPE_REWARD, 0, clRewardDefs.cTYPE_COUNT, clRewardDefs.cASSET_PATH, clRewardDefs.cTYPES_DEF, 1, true );
                 break;
 
             case 7:
                 // Props are cached inactive. All other types are created active (warm-up) and stay
                 // active until disabled.
-                mCreateAssetCache( 8, 0, 2, clPropDefs.cASSET_PATH, clPropDefs.cTYPES_DEF, 1, false );
+                mCreateAssetCache( clGameData.cASSET_TYPE_PROP, 0, clPropDefs.cTYPE_COUNT, clPropDefs.cASSET_PATH, clPropDefs.cTYPES_DEF, 1, false );
                 break;
 
             case 8:
                 // Projectiles keep five copies of each of six definitions: 5 x 6 = 30 objects.
-                mCreateAssetCache( 100, 0, 6, clProjectileDefs.cASSET_PATH, clProjectileDefs.cTYPES_DEF, 5, true );
+                mCreateAssetCache( clGameData.cASSET_TYPE_PROJECTILE, 0, clProjectileDefs.cTYPE_COUNT, clProjectileDefs.cASSET_PATH, clProjectileDefs.cTYPES_DEF, 5, true );
                 break;
         }
 
@@ -424,16 +424,16 @@ public class clAssetManager : MonoBehaviour
     {
         mResetCurrent();
 
-        mDisableAssetList( ref pEnemies, 6 );
-        mDisableAssetList( ref pFriendlies, 1 );
-        mDisableAssetList( ref pHazards, 5 );
-        mDisableAssetList( ref pItems, 2 );
-        mDisableAssetList( ref pAmmos, 3 );
-        mDisableAssetList( ref pPowerUps, 4 );
+        mDisableAssetList( ref pEnemies, clGameData.cASSET_TYPE_ENEMY );
+        mDisableAssetList( ref pFriendlies, clGameData.cASSET_TYPE_FRIENDLY );
+        mDisableAssetList( ref pHazards, clGameData.cASSET_TYPE_HAZARD );
+        mDisableAssetList( ref pItems, clGameData.cASSET_TYPE_ITEM );
+        mDisableAssetList( ref pAmmos, clGameData.cASSET_TYPE_AMMO );
+        mDisableAssetList( ref pPowerUps, clGameData.cASSET_TYPE_POWER_UP );
 
-        mDisableAssetList( ref pRewards, 7 );
-        mDisableAssetList( ref pProps, 8 );
-        mDisableAssetList( ref pProjectiles, 100 );
+        mDisableAssetList( ref pRewards, clGameData.cASSET_TYPE_REWARD );
+        mDisableAssetList( ref pProps, clGameData.cASSET_TYPE_PROP );
+        mDisableAssetList( ref pProjectiles, clGameData.cASSET_TYPE_PROJECTILE );
     }
 
 
