@@ -463,8 +463,7 @@ public class clBuilding : MonoBehaviour {
 	const int cSLOT_SIDE_LEFT = 0;
 	const int cSLOT_SIDE_RIGHT = 1;
 	/// <summary>
-	/// Door close time in seconds. mNextFloor also compares its 0..1 progress ratio with this
-	/// value, so changing it moves the first light-off point too.
+	/// Door close time in seconds.
 	/// </summary>
 	const float cDOOR_OPERATION_CLOSE_DURATION = 0.25f;
 	const float cDOOR_OPERATION_OPEN_DURATION = 0.1f;
@@ -574,7 +573,7 @@ public class clBuilding : MonoBehaviour {
 
 		clGameRefs.pAssetManager.mCreateAsset(aType, aID, pCorridor);
 		clGameRefs.pAssetManager.mSetAssetProperties(aType, aID, Vector3.zero);
-		if (aType == 6) {
+		if (aType == (int)clAssetManager.enType.Enemy) {
 			float lZOrder = mGetZOrder(aType, aSide);
 			Vector3 lPosition = new Vector3(aPosX, 0, lZOrder); 
 			clGameRefs.pAssetManager.mSetAssetDefaults(aType, aID, lPosition, aSide, aDirection, aBehavior);
@@ -638,11 +637,11 @@ public class clBuilding : MonoBehaviour {
 					
 					// The counts feed the floor-clear checks. Pause entries (-1) add nothing.
 					switch (lPattern.pType) {
-						case 6:
+						case (int)clAssetManager.enType.Enemy:
 							clGameData.pFloor.pEnemies++;
 							break;
 
-						case 1:
+						case (int)clAssetManager.enType.Friendly:
 							clGameData.pFloor.pFriendlies++;
 							break;
 					}
@@ -932,7 +931,7 @@ public class clBuilding : MonoBehaviour {
 
 		// Each check needs an exact count, so a light goes off only once per threshold even though
 		// this runs every frame.
-		if (lRatio >= cDOOR_OPERATION_CLOSE_DURATION && pElevator.pCount == 4) {
+		if (lRatio >= 0.25f && pElevator.pCount == 4) {
 			mElevatorLightsOff();
 		}
 		if (lRatio >= 0.5f && pElevator.pCount == 3) {
@@ -987,7 +986,7 @@ public class clBuilding : MonoBehaviour {
 				pTextDisplay.pTransform.localPosition = new Vector3(0.03f, 0.85f, 0);
 			}
 
-			pTextDisplay.pText.text = clAuxFunctions.mFormatValue((int)clGameData.pFloor.pNumber, 2);
+			pTextDisplay.pText.text = clAuxFunctions.mFormatValue(clGameData.pFloor.pNumber, 2);
 
 			clGameRefs.pSoundManager.mPlaySound((int)clSoundManager.enSound.ElevatorPing);
 			clGameRefs.pSoundManager.mPlaySound((int)clSoundManager.enSound.ElevatorBell);
@@ -1116,7 +1115,7 @@ public class clBuilding : MonoBehaviour {
 		GameObject lParticle = Instantiate(Resources.Load(lPath)) as GameObject;
 		if (lParticle != null) {
 			lParticle.name = aParticle;
-			lParticle.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+			lParticle.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameData.cASSET_TYPE_PARTICLE);
 			lParticle.transform.position = aPosition;
 			lParticle.transform.rotation = aRotation;
 		}
@@ -1164,11 +1163,11 @@ public class clBuilding : MonoBehaviour {
 				float lPosX = clGameRefs.pMainCamera.pScript.pViewSize.pWidth / 2 + 1;
 				switch (pItems.pSlotSide) {
 					case cSLOT_SIDE_RIGHT:
-						mCreateAsset(4, 0, -lPosX, clMonoBase.enSide.Left, clMonoBase.enDirection.Right, 0);
+						mCreateAsset((int)clAssetManager.enType.PowerUp, 0, -lPosX, clMonoBase.enSide.Left, clMonoBase.enDirection.Right, 0);
 						break;
 
 					case cSLOT_SIDE_LEFT:
-						mCreateAsset(4, 0, lPosX, clMonoBase.enSide.Right, clMonoBase.enDirection.Left, 0);
+						mCreateAsset((int)clAssetManager.enType.PowerUp, 0, lPosX, clMonoBase.enSide.Right, clMonoBase.enDirection.Left, 0);
 						break;
 				}
 				clGameRefs.pSoundManager.mPlaySound((int)clSoundManager.enSound.ItemHelper);
