@@ -124,7 +124,7 @@ public class clGameManager : MonoBehaviour {
     // Menu music is restarted only when nothing is playing, so returning to the menu does not
     // restart a track.
     if (!clGameRefs.pSoundManager.mIsMusicPlaying())
-      clGameRefs.pSoundManager.mPlayMusic(0, true);
+      clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_DEFAULT, true);
   }
 
   //----------------------------------------------------------------------------
@@ -170,7 +170,7 @@ public class clGameManager : MonoBehaviour {
   //----------------------------------------------------------------------------
 
   public void mGameCenterPostScore() {
-    long _score    = (long) clGameRefs.pProfileManager.mGetScoreBest();
+    long _score    = clGameRefs.pProfileManager.mGetScoreBest();
     string _gc_key = "SCORE";
     clGameCenterWrapper.pInstance.mReportScore(_score, _gc_key);
   }
@@ -229,7 +229,7 @@ public class clGameManager : MonoBehaviour {
   //----------------------------------------------------------------------------
 
   private void mPlayGame() {
-    clGameRefs.pSoundManager.mPlayMusic(1, true);
+    clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_GAME, true);
     clGameData.mReset();
 
     bool _tutorial = clGameRefs.pProfileManager.mGetTutorial();
@@ -338,7 +338,7 @@ public class clGameManager : MonoBehaviour {
       case enEndSeq.FadeIn:
         if (!clScreenFader.mFade(-10, Color.black, 1f, 0f, 0.5f,true)) {
           clGameRefs.pEndRoom.pScript.mStart();
-          clGameRefs.pSoundManager.mPlayMusic(2, false);
+          clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_END, false);
           pEndSeq = enEndSeq.Idle;
         }
       break;
@@ -553,12 +553,12 @@ public class clGameManager : MonoBehaviour {
       clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupNoButtons((int) clPopup.enPop.Revive, string.Empty, string.Empty, string.Empty, false, 0f);
     }
     else {
-      int _best15     = clGameRefs.pProfileManager.mGetScoreBest();
+      int _best       = clGameRefs.pProfileManager.mGetScoreBest();
       // Share of the best score reached, e.g. score 80 against best 100 gives 80; a best of 0
       // cannot reach here because score >= best is taken first for any positive score.
-      float _teenPrg  = clGameData.pProperties.pScore * 100f / _best15;
+      float _percent  = clGameData.pProperties.pScore * 100f / _best;
 
-      if (_teenPrg > 75f) clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupNoButtons((int) clPopup.enPop.Revive, string.Empty, string.Empty, string.Empty, false, 0f);
+      if (_percent > 75f) clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupNoButtons((int) clPopup.enPop.Revive, string.Empty, string.Empty, string.Empty, false, 0f);
       else                this.mEventPlayerGameOver();
     }
   }
