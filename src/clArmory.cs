@@ -47,9 +47,9 @@ public class clArmory : MonoBehaviour
         // Makes a new array, dropping any ammo held in the old one.
         pWeapon = new stWeapon[cWEAPON_COUNT];
 
-        for (int aWeaponID = 0; aWeaponID < cWEAPON_COUNT; aWeaponID++)
+        for (int lWeaponID = 0; lWeaponID < cWEAPON_COUNT; lWeaponID++)
         {
-            pWeapon[aWeaponID].pAmmo = 0;
+            pWeapon[lWeaponID].pAmmo = 0;
         }
     }
 
@@ -67,9 +67,9 @@ public class clArmory : MonoBehaviour
     {
         pWeapon = new stWeapon[cWEAPON_COUNT];
 
-        for (int aWeaponID = 0; aWeaponID < cWEAPON_COUNT; aWeaponID++)
+        for (int lWeaponID = 0; lWeaponID < cWEAPON_COUNT; lWeaponID++)
         {
-            pWeapon[aWeaponID].pAmmo = 0;
+            pWeapon[lWeaponID].pAmmo = 0;
         }
     }
 }

@@ -26,34 +26,34 @@ public class clEngine : MonoBehaviour
 
 	private void mCreateCtrlBox()
 	{
-		GameObject aGameObject = Instantiate(Resources.Load("Game/CtrlBox")) as GameObject;
-		aGameObject.name = "Game/CtrlBox";
-		aGameObject.transform.parent = transform;
-        pCtrlBox = aGameObject.GetComponent<clCtrlBox>();
+		GameObject lGameObject = Instantiate(Resources.Load("Game/CtrlBox")) as GameObject;
+		lGameObject.name = "Game/CtrlBox";
+		lGameObject.transform.parent = transform;
+        pCtrlBox = lGameObject.GetComponent<clCtrlBox>();
 	}
 
 	private void mCreateHUD()
 	{
-		GameObject aGameObject = Instantiate(Resources.Load("HUD")) as GameObject;
-		aGameObject.name = "HUD";
-		aGameObject.transform.parent = transform;
-		pHUD = aGameObject.GetComponent<clHUD>();		
+		GameObject lGameObject = Instantiate(Resources.Load("HUD")) as GameObject;
+		lGameObject.name = "HUD";
+		lGameObject.transform.parent = transform;
+		pHUD = lGameObject.GetComponent<clHUD>();		
 	}
 
 	private void mCreatePlayer()
 	{
-		GameObject aGameObject = Instantiate(Resources.Load("Game/Player")) as GameObject;
-		aGameObject.name = "Game/Player";
-		aGameObject.transform.parent = transform;
-        pPlayer = aGameObject.GetComponent<clPlayer>();
+		GameObject lGameObject = Instantiate(Resources.Load("Game/Player")) as GameObject;
+		lGameObject.name = "Game/Player";
+		lGameObject.transform.parent = transform;
+        pPlayer = lGameObject.GetComponent<clPlayer>();
 	}
 
 	private void mCreateBuilding()
 	{
-		GameObject aGameObject = Instantiate(Resources.Load("Game/Building")) as GameObject;
-		aGameObject.name = "Game/Building";
-		aGameObject.transform.parent = transform;
-        pBuilding = aGameObject.GetComponent<clBuilding>();
+		GameObject lGameObject = Instantiate(Resources.Load("Game/Building")) as GameObject;
+		lGameObject.name = "Game/Building";
+		lGameObject.transform.parent = transform;
+        pBuilding = lGameObject.GetComponent<clBuilding>();
 	}
 
 	/// <summary>
@@ -197,16 +197,16 @@ public class clEngine : MonoBehaviour
 		// An empty name, such as cPARTICLE_NULL, spawns nothing.
 		if (aParticle.Length > 0)
 		{
-			string aPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
+			string lPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 			
-			GameObject aGameObject = Instantiate(Resources.Load(aPath)) as GameObject;
+			GameObject lGameObject = Instantiate(Resources.Load(lPath)) as GameObject;
 			
 			// Guards against a prefab that did not load at the built path.
-			if (aGameObject != null)
+			if (lGameObject != null)
 			{	
-				aGameObject.name = aParticle;
-				aGameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
-				aGameObject.transform.position = aPosition;
+				lGameObject.name = aParticle;
+				lGameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
+				lGameObject.transform.position = aPosition;
 			}
 		}
 	}

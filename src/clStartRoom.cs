@@ -34,9 +34,9 @@ public class clStartRoom : MonoBehaviour
 	void mAction()
 	{
 		// Six units per second, frame-rate independent; at 60 fps this is 0.1 per frame.
-		float wMove = 6f * Time.deltaTime;
+		float lMove = 6f * Time.deltaTime;
 
-		pTransform.localPosition = new Vector3(pTransform.localPosition.x + wMove,pTransform.localPosition.y,pTransform.localPosition.z);
+		pTransform.localPosition = new Vector3(pTransform.localPosition.x + lMove,pTransform.localPosition.y,pTransform.localPosition.z);
 
 		// Local position is moved but world position is tested, so the stop point assumes the
 		// parent adds no offset or scale that shifts the edge.
@@ -47,7 +47,7 @@ public class clStartRoom : MonoBehaviour
 
 		// Animator run speed scales with frame time, so it varies with frame rate: 0.1 per frame
 		// at 60 fps gives 1.
-		pAnimator.SetFloat(cCHARACTER_ANIM_PARAMETER_RUN,wMove * 10);
+		pAnimator.SetFloat(cCHARACTER_ANIM_PARAMETER_RUN,lMove * 10);
 	}
 	public void mRun()
 	{
