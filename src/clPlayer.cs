@@ -163,7 +163,7 @@ public class clPlayer : MonoBehaviour
                 // starts from 0.05.
                 if (pWeapon[pWeaponID].pTime >= pWeapon[pWeaponID].pRate)
                 {
-                    Quaternion lParticleRotation = (pDirection == enDirection.Right ? Quaternion.Euler(0.0f, 90.0f, 0.0f) : Quaternion.Euler(0.0f, -90.0f, 0.0f));
+                    Quaternion lProjectileRotation = (pDirection == enDirection.Right ? Quaternion.Euler(0.0f, 90.0f, 0.0f) : Quaternion.Euler(0.0f, -90.0f, 0.0f));
                     // Subtracting the hero's own z places the projectile at world z = 0 whatever
                     // depth the hero stands at.
                     Vector3 lProjectileSpawn = pTransform.position + (pDirection == enDirection.Right ? new Vector3(1.2f, 1.1f, -pTransform.position.z) : new Vector3(-1.2f, 1.1f, -pTransform.position.z));
@@ -174,15 +174,15 @@ public class clPlayer : MonoBehaviour
                     switch (pWeaponID)
                     {
                         case cWEAPON_RIFFLE:
-                            lParticleRotation = (pDirection == enDirection.Right ? Quaternion.Euler(0.0f, 0.0f, 0.0f) : Quaternion.Euler(0.0f, 180.0f, 0.0f));
+                            lProjectileRotation = (pDirection == enDirection.Right ? Quaternion.Euler(0.0f, 0.0f, 0.0f) : Quaternion.Euler(0.0f, 180.0f, 0.0f));
                             lProjectileSpawn = pTransform.position + (pDirection == enDirection.Right ? new Vector3(1.2f, 1.1f, -pTransform.position.z) : new Vector3(-1.2f, 1.1f, -pTransform.position.z));
                             break;
                         case cWEAPON_SHOTGUN:
-                            lParticleRotation = (pDirection == enDirection.Right ? Quaternion.Euler(0.0f, 0.0f, 0.0f) : Quaternion.Euler(0.0f, 180.0f, 0.0f));
+                            lProjectileRotation = (pDirection == enDirection.Right ? Quaternion.Euler(0.0f, 0.0f, 0.0f) : Quaternion.Euler(0.0f, 180.0f, 0.0f));
                             lProjectileSpawn = pTransform.position + (pDirection == enDirection.Right ? new Vector3(1f, 1.1f, -pTransform.position.z) : new Vector3(-1f, 1.1f, -pTransform.position.z));
                             break;
                         case cWEAPON_RPG:
-                            lParticleRotation = (pDirection == enDirection.Right ? Quaternion.Euler(0.0f, 0.0f, 0.0f) : Quaternion.Euler(0.0f, 180.0f, 0.0f));
+                            lProjectileRotation = (pDirection == enDirection.Right ? Quaternion.Euler(0.0f, 0.0f, 0.0f) : Quaternion.Euler(0.0f, 180.0f, 0.0f));
                             lProjectileSpawn = pTransform.position + (pDirection == enDirection.Right ? new Vector3(1f, 1.115f, -pTransform.position.z) : new Vector3(-1f, 1.115f, -pTransform.position.z));
                             break;
                     }
@@ -191,7 +191,7 @@ public class clPlayer : MonoBehaviour
                         clGameData.cASSET_TYPE_PROJECTILE,
                         cWEAPON_CFG[pWeaponID].pProjectileID,
                         lProjectileSpawn,
-                        lParticleRotation
+                        lProjectileRotation
                         );                 
 
                     // Only one projectile is spawned per frame even when the accumulated time
