@@ -33,11 +33,11 @@ public class clGameData
 	public const int			cASSET_TYPE_PROP			= 8;
 	public const int			cASSET_TYPE_PROJECTILE		= 100;
 	public const int			cASSET_TYPE_PARTICLE		= 101;
-	public const int			cITEM_BOMB					= 3;	//clItemDefs.cITEM_D
+	public const int			cITEM_RETINAL_SCANNER_BLACK	= 3;	//the bomb, clItemDefs.cITEM_D
 	public const int			cAMMO_RIFFLE				= 0;	//ammo IDs are weapon IDs
 	public const int			cAMMO_SHOTGUN				= 1;
 	public const int			cAMMO_ROCKET				= 2;
-	public const int			cREWARD_AMMO_BOX			= 0;	//clRewardDefs.cREWARD_A
+	public const int			cREWARD_CD_DVD_USB_FLASH	= 0;	//the ammo box, clRewardDefs.cREWARD_A
 
 	public struct stLocalization
 	{

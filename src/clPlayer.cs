@@ -821,7 +821,7 @@ public class clPlayer : MonoBehaviour
 
                     switch (lItemID)
                     {
-                        case clGameData.cITEM_BOMB:
+                        case clGameData.cITEM_RETINAL_SCANNER_BLACK:
                             // Only this item needs its own collect handler; every item is still
                             // reported and hidden.
                             lItem.mItemCollected();
@@ -877,7 +877,7 @@ public class clPlayer : MonoBehaviour
                     {
                         // This reward grants a full box for all three weapons with quieter pickup
                         // sounds.
-                        case clGameData.cREWARD_AMMO_BOX:
+                        case clGameData.cREWARD_CD_DVD_USB_FLASH:
                             mAddAmmo(cWEAPON_RIFFLE, cWEAPON_AMMO_BOX_RIFLE, true);
                             mAddAmmo(cWEAPON_SHOTGUN, cWEAPON_AMMO_BOX_SHOTGUN, true);
                             mAddAmmo(cWEAPON_RPG, cWEAPON_AMMO_BOX_RPG, true);
