@@ -232,7 +232,7 @@ public class clProjectile_C : clProjectile
                 break;
         }
 
-        clGameRefs.pSoundManager.mPlaySound(20);
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_RPG_EXPLOSION);
         mCreateProjectile(100, 4, TEMP_POS);
         clGameRefs.pMainCamera.pScript.mSetShake(2, 0.05f, 0.01f, 0.0f);
     }

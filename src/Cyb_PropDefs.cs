@@ -203,9 +203,9 @@ public class clProp_B : clProp
                     {
                         // The guard stops overlapping impact sounds when several props land
                         // together.
-                        if (!clGameRefs.pSoundManager.mIsSoundPlaying(30))
+                        if (!clGameRefs.pSoundManager.mIsSoundPlaying(clGameDefs.cSOUND_ROCK_BOTTOM))
                         {
-                            clGameRefs.pSoundManager.mPlaySound(30);
+                            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_ROCK_BOTTOM);
                         }
 
                         clGameRefs.pMainCamera.pScript.mSetShake(2, 0.05f, 0.005f, 0.0f);

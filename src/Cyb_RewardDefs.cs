@@ -89,7 +89,7 @@ public class clReward_A : clReward
         {
             pTime = 0.0f;
             pShadow.gameObject.SetActive(true);
-            clGameRefs.pSoundManager.mPlaySound(29);
+            clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_OPEN_BOX);
             pPrgCtrl = enPrgCtrl.Open;
         }
     }

@@ -48,7 +48,7 @@ public class clItem_B : clItem
 
 		// Random pitch between 0.9 and 1.1 keeps repeated spawn sounds from sounding identical.
 		float lPitch = Random.Range(0.9f, 1.1f);
-		clGameRefs.pSoundManager.mPlaySound(39, false, lPitch);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_ITEM_FADEIN, false, lPitch);
 
 		pEnabled = true;
 	}
@@ -148,7 +148,7 @@ public class clItem_C : clItem
 		pAngle = 0f;
 
 		float lPitch = Random.Range(0.9f, 1.1f);
-		clGameRefs.pSoundManager.mPlaySound(39, false, lPitch);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_ITEM_FADEIN, false, lPitch);
 
 		pEnabled = true;
 	}
@@ -235,7 +235,7 @@ public class clItem_D : clItem
 		pAngle = 0f;
 
 		float lPitch = Random.Range(0.9f, 1.1f);
-		clGameRefs.pSoundManager.mPlaySound(39, false, lPitch);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_ITEM_FADEIN, false, lPitch);
 
 		pEnabled = true;
 	}

@@ -38,7 +38,7 @@ public class clAmmo_C : clAmmo
 		pAngle = 0.0f;
 		
 		float lPitch = UnityEngine.Random.Range(0.9f, 1.1f);
-		clGameRefs.pSoundManager.mPlaySound(39, false, lPitch);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_ITEM_FADEIN, false, lPitch);
 		
 		pEnabled = true;
 	}

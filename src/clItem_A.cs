@@ -33,7 +33,7 @@ public class clItem_A : clItem
         pAngle = 0;
 
         float lPitch = UnityEngine.Random.Range(0.9f, 1.1f);
-        clGameRefs.pSoundManager.mPlaySound(39, false, lPitch);
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_ITEM_FADEIN, false, lPitch);
 
         pEnabled = true;
     }
