@@ -233,7 +233,7 @@ public class clProjectile_C : clProjectile
         }
 
         clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_RPG_EXPLOSION);
-        mCreateProjectile(100, 4, TEMP_POS);
+        mCreateProjectile(clGameData.cASSET_TYPE_PROJECTILE, clProjectileDefs.cPROJECTILE_E, TEMP_POS);
         clGameRefs.pMainCamera.pScript.mSetShake(2, 0.05f, 0.01f, 0.0f);
     }
 }

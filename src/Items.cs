@@ -295,7 +295,7 @@ public class clItem_D : clItem
 	{
 		// The blast is spawned at x 0 and z 0, at the item's height, not at the item's own x.
 		Vector3 lPos = new Vector3(0f, pTransform.position.y, 0f);
-		mCreateProjectile(100, 3, lPos);
+		mCreateProjectile(clGameData.cASSET_TYPE_PROJECTILE, clProjectileDefs.cPROJECTILE_D, lPos);
 
 		clGameRefs.pMainCamera.pScript.mSetShake(2, 0.1f, 0.005f, 0f);
 	}

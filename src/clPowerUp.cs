@@ -32,7 +32,7 @@ public class clPowerUp : clMonoBase
                 // ones follow it.
                 if (aLocal == WORLD)
                 {
-                    TEMP.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+                    TEMP.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameData.cASSET_TYPE_PARTICLE);
                     TEMP.transform.position = aPosition;
                     TEMP.transform.rotation = aRotation;
                 }

@@ -36,7 +36,7 @@ public class clProp : clMonoBase
 
                 if (aLocal == WORLD)
                 {
-                    TEMP.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+                    TEMP.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameData.cASSET_TYPE_PARTICLE);
                     TEMP.transform.position = aPosition;
                     TEMP.transform.rotation = aRotation;
                 }
@@ -65,7 +65,7 @@ public class clProp : clMonoBase
             Transform CHILD = pParticles.GetChild(lIdx);
             if (string.CompareOrdinal(CHILD.name, aParticle) == 0)
             {
-                CHILD.gameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+                CHILD.gameObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameData.cASSET_TYPE_PARTICLE);
             }
         }
     }
