@@ -87,16 +87,14 @@ public class clProp_A : clProp
                     switch (pDirection)
                     {
                         case enDirection.Right:
-                            var PROP_SHAKE_OFFSET_X = pTransform.position.x + TURN_OFFSET_X;
-                            pTransform.position = new Vector3(PROP_SHAKE_OFFSET_X, pTransform.position.y, pTransform.position.z);
+                            pTransform.position = new Vector3(pTransform.position.x + TURN_OFFSET_X, pTransform.position.y, pTransform.position.z);
 
                             pJump.pRotZ += 720 * Time.deltaTime;
                             pTransform.rotation = Quaternion.Euler(pJump.pRotZ, pAngleY, pJump.pRotZ);
 
                             break;
                         case enDirection.Left:
-                            var PROP_SHAKE_OFFSET_XL = pTransform.position.x + (-TURN_OFFSET_X);
-                            pTransform.position = new Vector3(PROP_SHAKE_OFFSET_XL, pTransform.position.y, pTransform.position.z);
+                            pTransform.position = new Vector3(pTransform.position.x - TURN_OFFSET_X, pTransform.position.y, pTransform.position.z);
 
                             pJump.pRotZ -= 720 * Time.deltaTime;
                             pTransform.rotation = Quaternion.Euler(pJump.pRotZ, pAngleY, pJump.pRotZ);
@@ -179,16 +177,14 @@ public class clProp_B : clProp
                     switch (pDirection)
                     {
                         case enDirection.Right:
-                            var PROP_SHAKE_OFFSET_X = pTransform.position.x + TURN_OFFSET_X;
-                            pTransform.position = new Vector3(PROP_SHAKE_OFFSET_X, pTransform.position.y, pTransform.position.z);
+                            pTransform.position = new Vector3(pTransform.position.x + TURN_OFFSET_X, pTransform.position.y, pTransform.position.z);
 
                             pJump.pRotZ += 120 * Time.deltaTime;
                             pTransform.rotation = Quaternion.Euler(pJump.pRotZ, 0.0f, pJump.pRotZ);
 
                             break;
                         case enDirection.Left:
-                            var PROP_SHAKE_OFFSET_XL = pTransform.position.x + (-TURN_OFFSET_X);
-                            pTransform.position = new Vector3(PROP_SHAKE_OFFSET_XL, pTransform.position.y, pTransform.position.z);
+                            pTransform.position = new Vector3(pTransform.position.x - TURN_OFFSET_X, pTransform.position.y, pTransform.position.z);
 
                             pJump.pRotZ -= 120 * Time.deltaTime;
                             pTransform.rotation = Quaternion.Euler(pJump.pRotZ, 0.0f, pJump.pRotZ);
