@@ -65,7 +65,7 @@ public class clAuxFunctions
 	/// </summary>
 	public static bool mIsApproximately(float aValueA,float aValueB,float aTolerance)
 	{
-		return Mathf.Abs(aValueA - aValueB) < aTolerance ? true : false;
+		return Mathf.Abs(aValueA - aValueB) < aTolerance;
 	}
 	/// <summary>
 	/// Signed angle in degrees from v1 to v2, with the sign taken from the side of normal n; range
@@ -87,9 +87,7 @@ public class clAuxFunctions
 		float wAngleA = Mathf.Atan2(forwardA.x, forwardA.z) * Mathf.Rad2Deg;
 		float wAngleB = Mathf.Atan2(forwardB.x, forwardB.z) * Mathf.Rad2Deg;
 		
-		float wAngleDiff = Mathf.DeltaAngle(wAngleA, wAngleB);
-
-		return wAngleDiff;
+		return Mathf.DeltaAngle(wAngleA, wAngleB);
 	}
 	public static bool mRaycast(Vector3 aPosition,float aDistance,Vector3 aDirection,int aLayerMask,bool aDraw)
 	{
@@ -222,8 +220,7 @@ public class clAuxFunctions
 			
 			using (var response = (HttpWebResponse) myRequest.GetResponse())
 			{
-				var _isOnline = ((int)response.StatusCode < 299 && response.StatusCode >= HttpStatusCode.OK);
-				return _isOnline;
+				return (int)response.StatusCode < 299 && response.StatusCode >= HttpStatusCode.OK;
 			}
 		}
 		catch
