@@ -66,7 +66,7 @@ public class clProjectile_A : clProjectile
         // Inactive as soon as the point leaves the 0..1 viewport square or goes behind the camera
         // (z <= 0).
         var VIEWPORT_POS = clGameRefs.pMainCamera.pScript.pCamera.WorldToViewportPoint(pTransform.position);
-        bool OUT_OF_VIEW = VIEWPORT_POS.z > 0.0f && VIEWPORT_POS.x > 0.0f && VIEWPORT_POS.x < 1.0f && VIEWPORT_POS.y > 0.0f && VIEWPORT_POS.y < 1.0f ? false : true;
+        bool OUT_OF_VIEW = !(VIEWPORT_POS.z > 0.0f && VIEWPORT_POS.x > 0.0f && VIEWPORT_POS.x < 1.0f && VIEWPORT_POS.y > 0.0f && VIEWPORT_POS.y < 1.0f);
 
         if (OUT_OF_VIEW)
         {
@@ -122,7 +122,7 @@ public class clProjectile_B : clProjectile
         }
 
         var VIEWPORT_POS = clGameRefs.pMainCamera.pScript.pCamera.WorldToViewportPoint(pTransform.position);
-        bool OUT_OF_VIEW = VIEWPORT_POS.z > 0.0f && VIEWPORT_POS.x > 0.0f && VIEWPORT_POS.x < 1.0f && VIEWPORT_POS.y > 0.0f && VIEWPORT_POS.y < 1.0f ? false : true;
+        bool OUT_OF_VIEW = !(VIEWPORT_POS.z > 0.0f && VIEWPORT_POS.x > 0.0f && VIEWPORT_POS.x < 1.0f && VIEWPORT_POS.y > 0.0f && VIEWPORT_POS.y < 1.0f);
 
         if (OUT_OF_VIEW)
         {
@@ -181,7 +181,7 @@ public class clProjectile_C : clProjectile
         }
 
         var VIEWPORT_POS = clGameRefs.pMainCamera.pScript.pCamera.WorldToViewportPoint(pTransform.position);
-        bool OUT_OF_VIEW = VIEWPORT_POS.z > 0.0f && VIEWPORT_POS.x > 0.0f && VIEWPORT_POS.x < 1.0f && VIEWPORT_POS.y > 0.0f && VIEWPORT_POS.y < 1.0f ? false : true;
+        bool OUT_OF_VIEW = !(VIEWPORT_POS.z > 0.0f && VIEWPORT_POS.x > 0.0f && VIEWPORT_POS.x < 1.0f && VIEWPORT_POS.y > 0.0f && VIEWPORT_POS.y < 1.0f);
 
         if (OUT_OF_VIEW)
         {
