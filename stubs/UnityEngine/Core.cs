@@ -309,8 +309,8 @@ namespace UnityEngine {
 			if (mb.mEnabled && !mb.mDestroyed && mb.gameObject.activeInHierarchy) Invoke(mb, "OnEnable", null, false);
 		}
 
-		/// <summary>Sends Awake/OnEnable (or OnDisable) down a tree that became active (or inactive).</summary>
-		/// <summary>The subtrees of inactive children are left out: their state did not change.</summary>
+		/// <summary>Sends Awake/OnEnable (or OnDisable) down a tree that became active (or inactive).
+		/// The subtrees of inactive children are left out: their state did not change.</summary>
 		internal static void Broadcast(GameObject root, bool active) {
 			foreach (Component c in root.mComponents.ToArray()) {
 				if (active) Wake(c);
