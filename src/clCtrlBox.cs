@@ -318,7 +318,7 @@ public class clCtrlBox : MonoBehaviour
                     {
                         // The button is centered horizontally at the same height as the Left
                         // control. It appears only after the fade-in has finished.
-                        pTutorial.pButton.pTransform.localPosition = new Vector3(0, pControls[0].pTransform.localPosition.y, 0);
+                        pTutorial.pButton.pTransform.localPosition = new Vector3(0, pControls[cLEFT].pTransform.localPosition.y, 0);
                         pTutorial.pButton.pTransform.gameObject.SetActive(true);
                         mSetTutorialCollisionRectangle();
                         pTutorial.pTime = 0;
@@ -343,7 +343,7 @@ public class clCtrlBox : MonoBehaviour
 
                                     if (tTouch.phase == TouchPhase.Began)
                                     {
-                                        clGameRefs.pSoundManager.mPlaySound(0);
+                                        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
                                         pTutorial.pButton.pTransform.localScale = cTOUCH_SCALE_DOWN;
                                     }
                                     if (tTouch.phase == TouchPhase.Ended)
@@ -361,7 +361,7 @@ public class clCtrlBox : MonoBehaviour
                                 tButtonPress = Input.GetKey(KeyCode.Space);
                                 if (tButtonPress)
                                 {
-                                    clGameRefs.pSoundManager.mPlaySound(0);
+                                    clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_CLICK_TAP);
                                 }
                             }
                             break;
@@ -507,7 +507,7 @@ public class clCtrlBox : MonoBehaviour
                             {
                                 case enControlButton.Left:
                                     {
-                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[0].pRect))
+                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cLEFT].pRect))
                                         {
                                             tDown = true;
                                             return tDown;
@@ -516,7 +516,7 @@ public class clCtrlBox : MonoBehaviour
                                     break;
                                 case enControlButton.Right:
                                     {
-                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[1].pRect))
+                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cRIGHT].pRect))
                                         {
                                             tDown = true;
                                             return tDown;
@@ -525,7 +525,7 @@ public class clCtrlBox : MonoBehaviour
                                     break;
                                 case enControlButton.ActionA:
                                     {
-                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[3].pRect))
+                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cACTION_A].pRect))
                                         {
                                             tDown = true;
                                             return tDown;
@@ -534,7 +534,7 @@ public class clCtrlBox : MonoBehaviour
                                     break;
                                 case enControlButton.ActionB:
                                     {
-                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[2].pRect))
+                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cACTION_B].pRect))
                                         {
                                             tDown = true;
                                             return tDown;
@@ -598,7 +598,7 @@ public class clCtrlBox : MonoBehaviour
                         {
                             case enControlButton.Left:
                                 {
-                                    if (clGeoFunctions.mPointInRect(tTouch.position, pControls[0].pRect))
+                                    if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cLEFT].pRect))
                                     {
                                         tPress = true;
                                         return tPress;
@@ -607,7 +607,7 @@ public class clCtrlBox : MonoBehaviour
                                 break;
                             case enControlButton.Right:
                                 {
-                                    if (clGeoFunctions.mPointInRect(tTouch.position, pControls[1].pRect))
+                                    if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cRIGHT].pRect))
                                     {
                                         tPress = true;
                                         return tPress;
@@ -616,7 +616,7 @@ public class clCtrlBox : MonoBehaviour
                                 break;
                             case enControlButton.ActionA:
                                 {
-                                    if (clGeoFunctions.mPointInRect(tTouch.position, pControls[3].pRect))
+                                    if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cACTION_A].pRect))
                                     {
                                         tPress = true;
                                         return tPress;
@@ -625,7 +625,7 @@ public class clCtrlBox : MonoBehaviour
                                 break;
                             case enControlButton.ActionB:
                                 {
-                                    if (clGeoFunctions.mPointInRect(tTouch.position, pControls[2].pRect))
+                                    if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cACTION_B].pRect))
                                     {
                                         tPress = true;
                                         return tPress;
@@ -690,7 +690,7 @@ public class clCtrlBox : MonoBehaviour
                             {
                                 case enControlButton.Left:
                                     {
-                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[0].pRect))
+                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cLEFT].pRect))
                                         {
                                             tButtonUp = true;
                                             return tButtonUp;
@@ -699,7 +699,7 @@ public class clCtrlBox : MonoBehaviour
                                     break;
                                 case enControlButton.Right:
                                     {
-                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[1].pRect))
+                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cRIGHT].pRect))
                                         {
                                             tButtonUp = true;
                                             return tButtonUp;
@@ -708,7 +708,7 @@ public class clCtrlBox : MonoBehaviour
                                     break;
                                 case enControlButton.ActionA:
                                     {
-                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[3].pRect))
+                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cACTION_A].pRect))
                                         {
                                             tButtonUp = true;
                                             return tButtonUp;
@@ -717,7 +717,7 @@ public class clCtrlBox : MonoBehaviour
                                     break;
                                 case enControlButton.ActionB:
                                     {
-                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[2].pRect))
+                                        if (clGeoFunctions.mPointInRect(tTouch.position, pControls[cACTION_B].pRect))
                                         {
                                             tButtonUp = true;
                                             return tButtonUp;
@@ -773,37 +773,37 @@ public class clCtrlBox : MonoBehaviour
         {
             case enControlButton.Left:
                 {
-                    if (pControls[0].pState != enControlState.Down)
+                    if (pControls[cLEFT].pState != enControlState.Down)
                     {
-                        pControls[0].pTransform.localScale = cTOUCH_SCALE_DOWN;
-                        pControls[0].pState = enControlState.Down;
+                        pControls[cLEFT].pTransform.localScale = cTOUCH_SCALE_DOWN;
+                        pControls[cLEFT].pState = enControlState.Down;
                     }
                 }
                 break;
             case enControlButton.Right:
                 {
-                    if (pControls[1].pState != enControlState.Down)
+                    if (pControls[cRIGHT].pState != enControlState.Down)
                     {
-                        pControls[1].pTransform.localScale = cTOUCH_SCALE_DOWN;
-                        pControls[1].pState = enControlState.Down;
+                        pControls[cRIGHT].pTransform.localScale = cTOUCH_SCALE_DOWN;
+                        pControls[cRIGHT].pState = enControlState.Down;
                     }
                 }
                 break;
             case enControlButton.ActionA:
                 {
-                    if (pControls[3].pState != enControlState.Down)
+                    if (pControls[cACTION_A].pState != enControlState.Down)
                     {
-                        pControls[3].pTransform.localScale = cTOUCH_SCALE_DOWN;
-                        pControls[3].pState = enControlState.Down;
+                        pControls[cACTION_A].pTransform.localScale = cTOUCH_SCALE_DOWN;
+                        pControls[cACTION_A].pState = enControlState.Down;
                     }
                 }
                 break;
             case enControlButton.ActionB:
                 {
-                    if (pControls[2].pState != enControlState.Down)
+                    if (pControls[cACTION_B].pState != enControlState.Down)
                     {
-                        pControls[2].pTransform.localScale = cTOUCH_SCALE_DOWN;
-                        pControls[2].pState = enControlState.Down;
+                        pControls[cACTION_B].pTransform.localScale = cTOUCH_SCALE_DOWN;
+                        pControls[cACTION_B].pState = enControlState.Down;
                     }
                 }
                 break;
@@ -817,37 +817,37 @@ public class clCtrlBox : MonoBehaviour
         {
             case enControlButton.Left:
                 {
-                    if (pControls[0].pState != enControlState.Up)
+                    if (pControls[cLEFT].pState != enControlState.Up)
                     {
-                        pControls[0].pTransform.localScale = cTOUCH_SCALE_UP;
-                        pControls[0].pState = enControlState.Up;
+                        pControls[cLEFT].pTransform.localScale = cTOUCH_SCALE_UP;
+                        pControls[cLEFT].pState = enControlState.Up;
                     }
                 }
                 break;
             case enControlButton.Right:
                 {
-                    if (pControls[1].pState != enControlState.Up)
+                    if (pControls[cRIGHT].pState != enControlState.Up)
                     {
-                        pControls[1].pTransform.localScale = cTOUCH_SCALE_UP;
-                        pControls[1].pState = enControlState.Up;
+                        pControls[cRIGHT].pTransform.localScale = cTOUCH_SCALE_UP;
+                        pControls[cRIGHT].pState = enControlState.Up;
                     }
                 }
                 break;
             case enControlButton.ActionA:
                 {
-                    if (pControls[3].pState != enControlState.Up)
+                    if (pControls[cACTION_A].pState != enControlState.Up)
                     {
-                        pControls[3].pTransform.localScale = cTOUCH_SCALE_UP;
-                        pControls[3].pState = enControlState.Up;
+                        pControls[cACTION_A].pTransform.localScale = cTOUCH_SCALE_UP;
+                        pControls[cACTION_A].pState = enControlState.Up;
                     }
                 }
                 break;
             case enControlButton.ActionB:
                 {
-                    if (pControls[2].pState != enControlState.Up)
+                    if (pControls[cACTION_B].pState != enControlState.Up)
                     {
-                        pControls[2].pTransform.localScale = cTOUCH_SCALE_UP;
-                        pControls[2].pState = enControlState.Up;
+                        pControls[cACTION_B].pTransform.localScale = cTOUCH_SCALE_UP;
+                        pControls[cACTION_B].pState = enControlState.Up;
                     }
                 }
                 break;
@@ -878,10 +878,10 @@ public class clCtrlBox : MonoBehaviour
         if (tAR >= 1.70f) pARIdx = 3;
         if (tAR >= 1.77f) pARIdx = 4;
 
-        pControls[0].pTransform.localPosition = new Vector3(cPOS_BUTTON_LEFT[pARIdx].x, cPOS_BUTTON_LEFT[pARIdx].y, pControls[0].pTransform.localPosition.z);
-        pControls[1].pTransform.localPosition = new Vector3(cPOS_BUTTON_RIGHT[pARIdx].x, cPOS_BUTTON_RIGHT[pARIdx].y, pControls[1].pTransform.localPosition.z);
-        pControls[2].pTransform.localPosition = new Vector3(cPOS_BUTTON_B[pARIdx].x, cPOS_BUTTON_B[pARIdx].y, pControls[2].pTransform.localPosition.z);
-        pControls[3].pTransform.localPosition = new Vector3(cPOS_BUTTON_A[pARIdx].x, cPOS_BUTTON_A[pARIdx].y, pControls[3].pTransform.localPosition.z);
+        pControls[cLEFT].pTransform.localPosition = new Vector3(cPOS_BUTTON_LEFT[pARIdx].x, cPOS_BUTTON_LEFT[pARIdx].y, pControls[cLEFT].pTransform.localPosition.z);
+        pControls[cRIGHT].pTransform.localPosition = new Vector3(cPOS_BUTTON_RIGHT[pARIdx].x, cPOS_BUTTON_RIGHT[pARIdx].y, pControls[cRIGHT].pTransform.localPosition.z);
+        pControls[cACTION_B].pTransform.localPosition = new Vector3(cPOS_BUTTON_B[pARIdx].x, cPOS_BUTTON_B[pARIdx].y, pControls[cACTION_B].pTransform.localPosition.z);
+        pControls[cACTION_A].pTransform.localPosition = new Vector3(cPOS_BUTTON_A[pARIdx].x, cPOS_BUTTON_A[pARIdx].y, pControls[cACTION_A].pTransform.localPosition.z);
 
         // Rectangles must be built after the buttons are placed, because they read localPosition.
         mSetControlButton();
