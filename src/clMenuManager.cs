@@ -312,7 +312,7 @@ public class clMenuManager : MonoBehaviour
 				if (clGameRefs.pNewsManager.mCanShow())
 				{
 					// The answer comes back through the NTF_NEWSFEED_RESULT notification.
-					pPopupManager.RequestPopupYesNo(10, 1.2f, string.Empty, string.Empty, string.Empty, string.Empty, "NTF_NEWSFEED_RESULT", true);
+					pPopupManager.RequestPopupYesNo(clPopupManager.POPUP_ID_NEWSFEED, 1.2f, string.Empty, string.Empty, string.Empty, string.Empty, "NTF_NEWSFEED_RESULT", true);
 				}
 				idleTasks.newsfeedDone = true;
 			}
@@ -374,13 +374,13 @@ public class clMenuManager : MonoBehaviour
 	public void NTF_NEWSFEED_RESULT(clNotification n)
 	{
 		// Result 0 opens the store link; 1 dismisses. Other values do nothing.
-		switch ((int)n.pData["result"]) 
+		switch ((int)n.pData[clPopupManager.HASH_RESULT]) 
 		{
-			case 0:
+			case clPopupManager.RESULT_BTN_A:
 				string storeURL = clGameRefs.pNewsManager.pStoreURL; 
 				Application.OpenURL(storeURL);
 				break;
-			case 1:
+			case clPopupManager.RESULT_BTN_B:
 				break;
 		}
 	}

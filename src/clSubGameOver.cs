@@ -567,7 +567,7 @@ public class clSubGameOver : clSubMenu
 		dealPivot.SetActive(false);
 		// Hides the deal and shows a please-wait popup, kept in popupIncentivised_ID, until the
 		// video reports shown.
-		popupIncentivised_ID = clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupNoButtons(5, string.Empty, clLocStrings.cLST_POPUP_MSG_PLEASE_WAIT[clGameData.pLocalization.pLanguageIdx], string.Empty, false, 0.0f);
+		popupIncentivised_ID = clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupNoButtons(clPopupManager.POPUP_ID_NO_BUTTONS_SPINNER, string.Empty, clLocStrings.cLST_POPUP_MSG_PLEASE_WAIT[clGameData.pLocalization.pLanguageIdx], string.Empty, false, 0.0f);
 		clGameRefs.pAdManager.mShowVideoReward();
 	}
 	
@@ -583,16 +583,16 @@ public class clSubGameOver : clSubMenu
 		// Uses the product ID stored by the reward handler; other values show no popup.
 		switch(clSubMain.extraType)
 		{
-			case 2:{
-				clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(0, "Congratulations!", "You got 25 shotgun shells\nfor your next game!", "OK", string.Empty, true);
+			case clDeal.cDEAL_SHOTGUN:{
+				clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_OK_A, "Congratulations!", "You got 25 shotgun shells\nfor your next game!", "OK", string.Empty, true);
 			}break;
 			
-			case 1:{
-				clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(0, "Congratulations!", "You got 5 rpg shots\nfor your next game!", "OK", string.Empty, true);
+			case clDeal.cDEAL_RPG:{
+				clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_OK_A, "Congratulations!", "You got 5 rpg shots\nfor your next game!", "OK", string.Empty, true);
 			}break;
 			
-			case 0:{
-				clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(0, "Congratulations!", "You got 100 bullets\nfor your next game!", "OK", string.Empty, true);
+			case clDeal.cDEAL_MACHINEGUN:{
+				clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_OK_A, "Congratulations!", "You got 100 bullets\nfor your next game!", "OK", string.Empty, true);
 			}break;
 		}
 	}
@@ -606,19 +606,19 @@ public class clSubGameOver : clSubMenu
 		int index = clDeal.lastDealIndex;
 		switch(clDeal.instance.deals[index].productID)
 		{
-			case 2:{
+			case clDeal.cDEAL_SHOTGUN:{
 				clGameRefs.pArmory.mAddWeaponAmmo(clArmory.cWEAPON_SHOTGUN, 25);	
 				clSubMain.extraType = clDeal.instance.deals[index].productID;
 				pShowPoop = true;
 			}break;
 			
-			case 1:{
+			case clDeal.cDEAL_RPG:{
 				clGameRefs.pArmory.mAddWeaponAmmo(clArmory.cWEAPON_RPG, 5);	
 				clSubMain.extraType = clDeal.instance.deals[index].productID;
 				pShowPoop = true;
 			}break;
 			
-			case 0:{
+			case clDeal.cDEAL_MACHINEGUN:{
 				clGameRefs.pArmory.mAddWeaponAmmo(clArmory.cWEAPON_RIFFLE, 100);	
 				clSubMain.extraType = clDeal.instance.deals[index].productID;
 				pShowPoop = true;
@@ -637,7 +637,7 @@ public class clSubGameOver : clSubMenu
 	
 	public void NTF_VIDEO_REWARD_INCOMPLETE()
 	{
-		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(0, string.Empty, clLocStrings.cLST_POPUP_MSG_PLEASE_TRY_AGAIN_LATER[clGameData.pLocalization.pLanguageIdx], clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx], string.Empty, true);
+		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_OK_A, string.Empty, clLocStrings.cLST_POPUP_MSG_PLEASE_TRY_AGAIN_LATER[clGameData.pLocalization.pLanguageIdx], clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx], string.Empty, true);
 	}
 	
 

@@ -98,20 +98,20 @@ public class clSubMain : clSubMenu
 	{
 		switch(extraType)
 		{
-			case 2:{
+			case clDeal.cDEAL_SHOTGUN:{
 				extraSprite.sprite = sprDealShotgun;
 				pExtraPivot.SpringToShowingPosition();
 				didShowExtra = true;
 			}break;
 				
-			case 1:{
+			case clDeal.cDEAL_RPG:{
 				extraSprite.sprite = sprDealRpg;
 				pExtraPivot.SpringToShowingPosition();
 				didShowExtra = true;
 			}break;
 			
 			
-			case 0:{
+			case clDeal.cDEAL_MACHINEGUN:{
 				extraSprite.sprite = sprDealMachinegun;
 				pExtraPivot.SpringToShowingPosition();
 				didShowExtra = true;
@@ -130,13 +130,13 @@ public class clSubMain : clSubMenu
 	
 	public void NTF_BTN_TUTORIAL()
 	{
-		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(14, string.Empty, string.Empty, string.Empty, string.Empty, true);
+		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_TUTORIAL, string.Empty, string.Empty, string.Empty, string.Empty, true);
 	}
 	
 	
 	public void NTF_BTN_OPTIONS()
 	{
-		clGameRefs.pMenuManager.pScript.RequestMenuIndex( 1 );
+		clGameRefs.pMenuManager.pScript.RequestMenuIndex( clMenuManager.SUB_IDX_OPTIONS );
 	}
 	
 	public void NTF_BTN_GAME_CENTER()
@@ -203,7 +203,7 @@ public class clSubMain : clSubMenu
 	{
 		if(!clAndroidTools.mIsConnected())
 		{
-			clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(0, clLocStrings.cLST_POPUP_TITLE_ERROR[clGameData.pLocalization.pLanguageIdx], "no internet?", clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx], string.Empty, true);
+			clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(clPopupManager.POPUP_ID_OK_A, clLocStrings.cLST_POPUP_TITLE_ERROR[clGameData.pLocalization.pLanguageIdx], "no internet?", clLocStrings.cLST_POPUP_BTN_OK[clGameData.pLocalization.pLanguageIdx], string.Empty, true);
 			return false;
 		}
 		return true;
