@@ -85,7 +85,7 @@ public class clSubGameOver : clSubMenu
 	/// <summary>
 	/// Set by the reward callback and read in Update so the reward popup opens on the next frame.
 	/// </summary>
-	private bool pShowPoop;
+	private bool pShowPopup;
 	
 	
 	
@@ -346,9 +346,9 @@ public class clSubGameOver : clSubMenu
 		}
 		
 		// Cleared before the call so the popup is requested only once.
-		if(pShowPoop)
+		if(pShowPopup)
 		{
-			pShowPoop = false;
+			pShowPopup = false;
 			mShowPopUpRewardCompleted();
 		}
 	}
@@ -609,19 +609,19 @@ public class clSubGameOver : clSubMenu
 			case clDeal.cDEAL_SHOTGUN:{
 				clGameRefs.pArmory.mAddWeaponAmmo(clArmory.cWEAPON_SHOTGUN, 25);	
 				clSubMain.extraType = clDeal.instance.deals[index].productID;
-				pShowPoop = true;
+				pShowPopup = true;
 			}break;
 			
 			case clDeal.cDEAL_RPG:{
 				clGameRefs.pArmory.mAddWeaponAmmo(clArmory.cWEAPON_RPG, 5);	
 				clSubMain.extraType = clDeal.instance.deals[index].productID;
-				pShowPoop = true;
+				pShowPopup = true;
 			}break;
 			
 			case clDeal.cDEAL_MACHINEGUN:{
 				clGameRefs.pArmory.mAddWeaponAmmo(clArmory.cWEAPON_RIFFLE, 100);	
 				clSubMain.extraType = clDeal.instance.deals[index].productID;
-				pShowPoop = true;
+				pShowPopup = true;
 			}break;
 			
 			// Unknown product IDs grant nothing and open no popup.
