@@ -57,7 +57,7 @@ public class clButton : MonoBehaviour
 		return (this.gameObject.GetComponent<Collider2D>() == Physics2D.OverlapPoint(new Vector2(wPoint.x, wPoint.y)));
 	}
 
-	private void mApplySprites()
+	private void mApplyScale()
 	{
 		switch(pControl.pState)
 		{
@@ -89,7 +89,7 @@ public class clButton : MonoBehaviour
 				if (pControl.pState != enControlState.Down)
 				{
 					pControl.pState = enControlState.Down;
-					mApplySprites();
+					mApplyScale();
 					// The scale is applied before the callbacks, and the specific callback runs
 					// before the generic one.
 					if (mOnEventDown != null) mOnEventDown();
@@ -103,7 +103,7 @@ public class clButton : MonoBehaviour
 				if (pControl.pState == enControlState.Down)
 				{
 					pControl.pState = enControlState.Up;
-					mApplySprites();
+					mApplyScale();
 					if (mOnEventUp != null) mOnEventUp();
 					if (mOnEvent != null) mOnEvent(pControl.pState);
 				}
@@ -112,7 +112,7 @@ public class clButton : MonoBehaviour
 			case enControlState.Null:
 			{
 				pControl.pState = enControlState.Null;
-				mApplySprites();
+				mApplyScale();
 				break;
 			}
 		}
