@@ -15,7 +15,7 @@ public class clPopupNewsfeed : clPopup
 	
 	void Start()
 	{
-        mApplyProfilePicture(ref newsFeedImage);
+        mApplyNewsfeedPicture(ref newsFeedImage);
 	}
 		
 	public override void SetCaption(string captionString)
@@ -45,24 +45,24 @@ public class clPopupNewsfeed : clPopup
 	/// <summary>
 	/// Leaves the texture as it is when the file is missing.
 	/// </summary>
-	public static void mApplyProfilePicture(ref Texture2D aTexture2D)
+	public static void mApplyNewsfeedPicture(ref Texture2D aTexture2D)
 	{
-		string application_save_path = clAuxFunctions.mGetApplicationSavePath()+ "newsfeed.jpg";
+		string newsfeed_path = clAuxFunctions.mGetApplicationSavePath()+ "newsfeed.jpg";
 		
-		if (File.Exists (application_save_path))
+		if (File.Exists (newsfeed_path))
 		{
-			var fileData = File.ReadAllBytes(application_save_path);			
+			var fileData = File.ReadAllBytes(newsfeed_path);			
 			aTexture2D.LoadImage(fileData);
 		}
 	}
 
-    public static void mApplyProfilePicture(ref SpriteRenderer aSpriteRenderer)
+    public static void mApplyNewsfeedPicture(ref SpriteRenderer aSpriteRenderer)
     {
-        string application_save_path = clAuxFunctions.mGetApplicationSavePath() + "newsfeed.jpg";
+        string newsfeed_path = clAuxFunctions.mGetApplicationSavePath() + "newsfeed.jpg";
 
-        if (File.Exists(application_save_path))
+        if (File.Exists(newsfeed_path))
         {
-            var fileData = File.ReadAllBytes(application_save_path);
+            var fileData = File.ReadAllBytes(newsfeed_path);
             // The size is only a starting value; LoadImage resizes the texture to the image it
             // decodes.
             Texture2D newsFeedTexture2D = new Texture2D(cPHOTO_SIZE, cPHOTO_SIZE, TextureFormat.RGB565, false);
