@@ -3,18 +3,18 @@ using UnityEngine;
 public class clGeoFunctions
 {
 	/// <summary>
-	/// Rotates (x, y) about the origin by an angle in degrees. The factor is pi/180, and cosim
-	/// holds the sine. Example: 90 degrees turns (1, 0) into about (0, 1).
+	/// Rotates (x, y) about the origin by an angle in degrees. Example: 90 degrees turns (1, 0)
+	/// into about (0, 1).
 	/// </summary>
 	public static void mRotate(float RotAng, float x, float y, ref float Nx, ref float Ny)
 	{
-		RotAng = RotAng * 0.01745329251994329500f;
+		RotAng = RotAng * Mathf.Deg2Rad;
 		
-		float cosim = Mathf.Sin(RotAng);
-		float coss = Mathf.Cos(RotAng);
+		float sine = Mathf.Sin(RotAng);
+		float cosine = Mathf.Cos(RotAng);
 		
-		Nx = x * coss - y * cosim;
-		Ny = y * coss + x * cosim;
+		Nx = x * cosine - y * sine;
+		Ny = y * cosine + x * sine;
 	}
 
 	/// <summary>
