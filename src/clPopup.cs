@@ -98,7 +98,7 @@ public class clPopup : MonoBehaviour
 	/// </summary>
 	public void AttachShadow()
 	{
-		GameObject shadowGO = (GameObject)Instantiate(managerRef.pShadowPrefab.gameObject);
+		GameObject shadowGO = Instantiate(managerRef.pShadowPrefab.gameObject);
 		Vector3 lPosition = shadowGO.transform.position;
 		shadowGO.transform.position = new Vector3(lPosition.x, lPosition.y, transform.position.z + SHADOW_Z_OFFSET);
 		pShadowInstance = shadowGO.GetComponent<clFadeShadow>();

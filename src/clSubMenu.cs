@@ -20,7 +20,7 @@ public class clSubMenu : MonoBehaviour
 	{
 		// Instantiates a new shadow each call; RemoveShadow only fades the latest one, so calls
 		// should be paired.
-		GameObject shadowGO = (GameObject)Object.Instantiate( clMenuManager.GetInstance().SubMenuShadowPrefab.gameObject ) ;
+		GameObject shadowGO = Object.Instantiate( clMenuManager.GetInstance().SubMenuShadowPrefab.gameObject ) ;
 		// Pushes the shadow 10 units along z so it sits at a different depth than the menu.
 		shadowGO.transform.position += new Vector3(0.0f, 0.0f, 10.0f);
 		pShadowInstance = shadowGO.GetComponent<clFadeShadow>();
