@@ -206,7 +206,7 @@ public class clMenuColorFader : MonoBehaviour
 				}
 				
 				// The interpolator returns 1 once its time has run out.
-				if (interpolatorState == 1) 
+				if (interpolatorState == clInterpolator.DIR_CHANGED) 
 				{
 					switch (style) 
 					{
@@ -265,7 +265,7 @@ public class clMenuColorFader : MonoBehaviour
 						Mathf.Lerp(fadedInColor.a, fadedOutColor.a, interpolator.currentIntepolationValue));
 				}
 
-				if (interpolatorStateOut == 1) 
+				if (interpolatorStateOut == clInterpolator.DIR_CHANGED) 
 				{
 					switch (style) 
 					{
