@@ -54,7 +54,7 @@ public class clLoader : MonoBehaviour {
 			GameObject lObject = Instantiate(Resources.Load(lName)) as GameObject;
 			if (lObject != null) {
 				lObject.name = aParticle;
-				lObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+				lObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
 				lObject.transform.position = new Vector3(0f, 0f, -50);
 			}
 		}
