@@ -377,8 +377,7 @@ public class clMenuManager : MonoBehaviour
 		switch ((int)n.pData[clPopupManager.HASH_RESULT]) 
 		{
 			case clPopupManager.RESULT_BTN_A:
-				string storeURL = clGameRefs.pNewsManager.pStoreURL; 
-				Application.OpenURL(storeURL);
+				Application.OpenURL(clGameRefs.pNewsManager.pStoreURL);
 				break;
 			case clPopupManager.RESULT_BTN_B:
 				break;
