@@ -440,7 +440,7 @@ public class clEnemy_B : clEnemy
 			pAnimator.CrossFade( cANIM_STATE_DEATH_02, 0.25f );
 		}
 		//
-		// Create Power Up
+		// Create Prop
 		//
 		mCreateAsset( clGameDefs.cGAME_ELEMENT_PROP, clPropDefs.cPROP_A, pDirection );
 		pWeapon.pTransform.gameObject.SetActive( false );
@@ -520,7 +520,7 @@ public class clEnemy_B : clEnemy
 					pAnimator.CrossFade( cANIM_STATE_DEATH_02, 0.25f );
 				}
 				//
-				// Create Power Up
+				// Create Prop
 				//
 				mCreateAsset( clGameDefs.cGAME_ELEMENT_PROP, clPropDefs.cPROP_A, pDirection );
 				pWeapon.pTransform.gameObject.SetActive( false );

@@ -22,27 +22,27 @@ public class clPowerUp : clMonoBase
         {
             string PARTICLE = "Particles/PAR_" + aParticle;
 
-            GameObject TEMP = Instantiate(Resources.Load(PARTICLE)) as GameObject;
+            GameObject PARTICLE_OBJECT = Instantiate(Resources.Load(PARTICLE)) as GameObject;
 
-            if (TEMP != null)
+            if (PARTICLE_OBJECT != null)
             {
-                TEMP.name = aParticle;
+                PARTICLE_OBJECT.name = aParticle;
 
                 // World spawns go under playfield folder 101 so they outlive this object; local
                 // ones follow it.
                 if (aLocal == WORLD)
                 {
-                    TEMP.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameData.cASSET_TYPE_PARTICLE);
-                    TEMP.transform.position = aPosition;
-                    TEMP.transform.rotation = aRotation;
+                    PARTICLE_OBJECT.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameData.cASSET_TYPE_PARTICLE);
+                    PARTICLE_OBJECT.transform.position = aPosition;
+                    PARTICLE_OBJECT.transform.rotation = aRotation;
                 }
                 else if (aLocal == LOCAL)
                 {
                     if (pParticles != null)
                     {
-                        TEMP.transform.parent = pParticles;
-                        TEMP.transform.localPosition = aPosition;
-                        TEMP.transform.localRotation = aRotation;
+                        PARTICLE_OBJECT.transform.parent = pParticles;
+                        PARTICLE_OBJECT.transform.localPosition = aPosition;
+                        PARTICLE_OBJECT.transform.localRotation = aRotation;
                     }
                 }
             }
